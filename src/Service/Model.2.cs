@@ -462,7 +462,7 @@ namespace Scripty.Service
             string fullBase = Path.GetFullPath(string.IsNullOrEmpty(basePath) ? "." : basePath);
             // Appending the separator stops a sibling that shares the prefix from passing; without
             // it, base "C:\Data" would accept "C:\DataOld\x.txt" because the strings start alike.
-            if (!Path.EndsInDirectorySeparator(fullBase))
+            if (!fullBase.EndsWith(Path.DirectorySeparatorChar.ToString()) && !fullBase.EndsWith(Path.AltDirectorySeparatorChar.ToString()))
             {
                 fullBase += Path.DirectorySeparatorChar;
             }

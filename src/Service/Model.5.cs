@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
@@ -13,9 +11,6 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
 using Microsoft.CodeAnalysis.Scripting;
-using System.Management.Automation.Runspaces;
-using System.Management.Automation;
-using System.Management.Automation.Language;
 using Svg;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -94,7 +89,7 @@ namespace Scripty.Service
                     Trail.Config TaskConfigAdd = new Trail.Config();
                     TaskConfigAdd.Action = Trail.Config.ActionType.Add;
                     TaskConfigAdd.Uuid = Task.Uuid;
-                    TaskConfigAdd.UuidType = Trail.Config.UuidType.Task;
+                    TaskConfigAdd.UuidType = Trail.UuidTypes.Task;
                     List<Trail.Config.Result> TaskConfigAddResult = new List<Trail.Config.Result>();
                     TaskConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.TaskTitle, Tasks.ByUuid(Task.Uuid, StatusSelection.Active).Title));
                     TaskConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.TaskUuid, Tasks.ByUuid(Task.Uuid, StatusSelection.Active).Uuid));
@@ -127,7 +122,7 @@ namespace Scripty.Service
                         Trail.Config ParameterConfigAdd = new Trail.Config();
                         ParameterConfigAdd.Action = Trail.Config.ActionType.Add;
                         ParameterConfigAdd.Uuid = Parameter.Uuid;
-                        ParameterConfigAdd.UuidType = Trail.Config.UuidType.Parameter;
+                        ParameterConfigAdd.UuidType = Trail.UuidTypes.Parameter;
                         List<Trail.Config.Result> ParameterConfigAddResult = new List<Trail.Config.Result>();
                         ParameterConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.ParameterUuid, Tasks.Parameters.ByUuid(Parameter.Uuid, StatusSelection.Active).Uuid));
                         ParameterConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.ParameterStatus, Tasks.Parameters.ByUuid(Parameter.Uuid, StatusSelection.Active).Status));
@@ -192,7 +187,7 @@ namespace Scripty.Service
                             Trail.Config ParameterConfigAdd = new Trail.Config();
                             ParameterConfigAdd.Action = Trail.Config.ActionType.Add;
                             ParameterConfigAdd.Uuid = Parameter.Uuid;
-                            ParameterConfigAdd.UuidType = Trail.Config.UuidType.Parameter;
+                            ParameterConfigAdd.UuidType = Trail.UuidTypes.Parameter;
                             List<Trail.Config.Result> ParameterConfigAddResult = new List<Trail.Config.Result>();
                             ParameterConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.ParameterUuid, Tasks.Parameters.ByUuid(Parameter.Uuid, StatusSelection.Active).Uuid));
                             ParameterConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.ParameterStatus, Tasks.Parameters.ByUuid(Parameter.Uuid, StatusSelection.Active).Status));
@@ -278,7 +273,7 @@ namespace Scripty.Service
                     // task.
                     TaskConfigAdd.Action = Trail.Config.ActionType.Import;
                     TaskConfigAdd.Uuid = Msg.TaskUuid;
-                    TaskConfigAdd.UuidType = Trail.Config.UuidType.Task;
+                    TaskConfigAdd.UuidType = Trail.UuidTypes.Task;
                     List<Trail.Config.Result> TaskConfigAddResult = new List<Trail.Config.Result>();
                     TaskConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.TaskTitle, Tasks.ByUuid(Msg.TaskUuid, StatusSelection.Active).Title));
                     TaskConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.TaskUuid, Tasks.ByUuid(Msg.TaskUuid, StatusSelection.Active).Uuid));
@@ -336,7 +331,7 @@ namespace Scripty.Service
                         ParameterConfigAdd.Action = Trail.Config.ActionType.Import;
                         // Add stays null for parameter types that are neither Key nor Variable.
                         ParameterConfigAdd.Uuid = Add;
-                        ParameterConfigAdd.UuidType = Trail.Config.UuidType.Parameter;
+                        ParameterConfigAdd.UuidType = Trail.UuidTypes.Parameter;
                         List<Trail.Config.Result> ParameterConfigAddResult = new List<Trail.Config.Result>();
                         ParameterConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.ParameterUuid, Tasks.Parameters.ByUuid(Add, StatusSelection.Active).Uuid));
                         ParameterConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.ParameterStatus, Tasks.Parameters.ByUuid(Add, StatusSelection.Active).Status));
@@ -394,7 +389,7 @@ namespace Scripty.Service
                             Trail.Config ParameterConfigAdd = new Trail.Config();
                             ParameterConfigAdd.Action = Trail.Config.ActionType.Import;
                             ParameterConfigAdd.Uuid = Add;
-                            ParameterConfigAdd.UuidType = Trail.Config.UuidType.Parameter;
+                            ParameterConfigAdd.UuidType = Trail.UuidTypes.Parameter;
                             List<Trail.Config.Result> ParameterConfigAddResult = new List<Trail.Config.Result>();
                             ParameterConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.ParameterUuid, Tasks.Parameters.ByUuid(Add, StatusSelection.Active).Uuid));
                             ParameterConfigAddResult.Add(Trail.AddChangedValueToResult(Trail.Changed.ParameterStatus, Tasks.Parameters.ByUuid(Add, StatusSelection.Active).Status));
@@ -757,22 +752,6 @@ namespace Scripty.Service
                     }
                 }
                 return false;
-            }
-
-            public partial class Tasks
-            {
-                /// <summary>
-                /// Plain data holder for a task row. Rank is kept as a string.
-                /// </summary>
-                public string Title;
-                public string Uuid;
-                public string Status;
-                public string File;
-                public string Type;
-                public string Path;
-                public string Description;
-                public string AccountUuid;
-                public string Rank;
             }
         }
     }

@@ -384,13 +384,6 @@ namespace Scripty.Service
         {
             Active, Inactive, All, Deleted
         }
-        /// <summary>
-        /// In Parameters.All only Ranking changes the order.
-        /// </summary>
-        public enum SortingType
-        {
-            Default, Ranking, Smart
-        }
         public enum AppAction
         {
             None,AccountCreate, AccountDeactivate, AccountReactivate, AccountDelete, AccountImport, AccountExport, AccountEditStuff,
@@ -403,9 +396,20 @@ namespace Scripty.Service
         {
             None, AccountUuid, TaskUuid, ParameterUuid, KeyUuid, InstanceUuid, ShortcutUuid
         }
-        public enum AppDirectories
+        /// <summary>
+        /// Values of Runner.FinishState and Runner.TaskState as stored in task_trail
+        /// </summary>
+        public enum RunningState
         {
-            Root,Config,Work, Repository,Log,Temp,Data,Archive,Update
+            AppShutDown, NotFoundScript, ErrorInScript, ErrorInRuntime, ManuallyCanceled, Success
+        }
+        public enum RunningMode
+        {
+            Sleeping, Foreground, Background
+        }
+        public static class UuidTypes
+        {
+            public const int null_value = (int)UuidType.None;
         }
         public enum UpdateStatus
         {

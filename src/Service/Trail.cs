@@ -26,6 +26,15 @@ namespace Scripty.Service
             public List<Result> ResultCollection { get; set; }
 
             /// <summary>
+            /// Actions of a package copy, as Model.AppAction
+            /// </summary>
+            public static class ActionType
+            {
+                public const int Add = (int)Model.AppAction.TaskAdd;
+                public const int Import = (int)Model.AppAction.AccountImport;
+            }
+
+            /// <summary>
             /// Inner class object
             /// </summary>
             public class Result
@@ -231,6 +240,58 @@ namespace Scripty.Service
                 ,
                 Value = Value
             };
+        }
+
+        /// Config trail numbers: actions as Model.AppAction, uuid types as Model.UuidType and
+        /// changed nodes as indexes of Model.PropertiesNodes
+        public static class Actions
+        {
+            public const int Clone = (int)Model.AppAction.TaskClone;
+            public const int Move = (int)Model.AppAction.TaskAdd;
+        }
+
+        public static class Action
+        {
+            public const int APP_SETTING_CHANGE = (int)Model.AppAction.SettingsChanged;
+            public const int APP_SETTING_RESET = (int)Model.AppAction.SettingsChangedToDefault;
+        }
+
+        public static class UuidTypes
+        {
+            public const int Task = (int)Model.UuidType.TaskUuid;
+            public const int Parameter = (int)Model.UuidType.ParameterUuid;
+        }
+
+        public static class TaskModifications
+        {
+            public const int Title = 8, Uuid = 9, Status = 10, File = 11, Type = 12, Path = 13, Description = 14, AccountUuid = 15, Rank = 16;
+        }
+
+        public static class ParameterModifications
+        {
+            public const int Uuid = 17, Status = 18, Key = 19, Type = 20, Rank = 21;
+        }
+
+        public static class Changed
+        {
+            public const int TaskTitle = 8, TaskUuid = 9, TaskStatus = 10, TaskFile = 11, TaskType = 12, TaskPath = 13, TaskDescription = 14, TaskAccountUuid = 15, TaskRank = 16;
+            public const int ParameterUuid = 17, ParameterStatus = 18, ParameterKey = 19, ParameterType = 20, ParameterRank = 21;
+        }
+
+        public enum ConfigAction
+        {
+            created = 1, disabeld, enabeld, deleted, imported, exported, edited
+        }
+
+        public enum ConfigUuidtype
+        {
+            account = 1, accountTasks, accountTasksParameters
+        }
+
+        public enum ConfigProperty
+        {
+            accountTitle, accountUuid, accountIdKey, accountStatus, accountRepository, accountLastTaskType, accountRank, accountChildSorting,
+            taskStatus = 10, status = 18
         }
     }
 }

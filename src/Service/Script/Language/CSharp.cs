@@ -11,7 +11,7 @@ namespace Scripty.Service.Script.Language
         public const string Title = "C#";
         public const string FileExtension = ".cs";
         public const Definition.LanguageType Type = Definition.LanguageType.CSharp;
-        public static string HelperFile = "Scripty.dll";
+        public static string HelperFile = "Scripty.exe";
         public static string SSH = "Renci.SshNet.dll";
     }
 }
