@@ -36,7 +36,7 @@ namespace Scripty.Tests
         public void TasksRunHeadlessWithVariablesKeysAndFollowUps()
         {
             Model.SaveInternalPropertiesToDisc();
-            var Runs = new[] { Succeeding, Failing, Broken }.Select(Uuid => Task.Run(() => Given.RunInBackground(Uuid))).ToArray();
+            var Runs = new[] { Succeeding, Failing, Broken }.Select(Uuid => Task.Run(() => Given.RunInBackground(Uuid, false))).ToArray();
             Assert.All(Runs, Run => Assert.Equal(0, Run.Result));
 
             // PowerShell: Write-Host lines as INFO, the warning, the variable and the key's password through param()

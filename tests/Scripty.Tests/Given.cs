@@ -44,9 +44,9 @@ namespace Scripty.Tests
         /// <summary>
         /// Writes the properties as the save timer does, then runs the program's background start
         /// </summary>
-        public static int RunInBackground(string TaskUuid)
+        public static int RunInBackground(string TaskUuid, bool Save = true)
         {
-            Model.SaveInternalPropertiesToDisc();
+            if (Save) Model.SaveInternalPropertiesToDisc();
             var Start = new ProcessStartInfo("mono", "Scripty.exe " + TaskUuid) { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory };
             using (Process Background = Process.Start(Start))
             {
