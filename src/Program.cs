@@ -33,6 +33,13 @@ namespace Scripty
                 logger.Info("Service is shutting down");
                 return;
             }
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            // Warm-ups: compile a test script once so the first task starts sooner
+            new Thread(Runner.RunScript_PowerShellStartup) { IsBackground = true }.Start();
+            new Thread(Runner.RunScript_CSharpAsyncStartup) { IsBackground = true }.Start();
+            Application.Run(new Dashboard.vHome());
         }
     }
 }

@@ -1,5 +1,6 @@
 using NLog;
 using Scripty.Service;
+using Keys = System.Windows.Forms.Keys;
 using static Scripty.Service.Model;
 using System.ComponentModel;
 using System.Data;
@@ -2081,7 +2082,7 @@ namespace Scripty.Dashboard
           if (Scripty.Service.Model.Accounts.Exists(Uuid, StatusSelection.Active))
           {
             Scripty.Service.Exchange result = Accounts.Export(Uuid, Scripty.Service.Model.ExportFileName(Scripty.Service.Model.Accounts.ByUuid(Uuid, StatusSelection.Active).Title, exportFileNameNumber));
-            if (result.Feedback == Exchange.FeedbackCategory.Valid)
+            if (result.Feedback == Exchange.FeedbackStatus.Good)
             {
               // File.Copy without overwrite throws if a package of the same name already exists in
               // the export folder.
@@ -2188,7 +2189,7 @@ namespace Scripty.Dashboard
         foreach (string ImportFilePath in AccountFilePathCollection)
         {
           Scripty.Service.Exchange result = Accounts.Import(ImportFilePath);
-          if (result.Feedback == Exchange.FeedbackCategory.Valid)
+          if (result.Feedback == Exchange.FeedbackStatus.Good)
           {
             Scripty.Service.Trail.Config ConfigTrail = new Scripty.Service.Trail.Config();
             ConfigTrail.Action = Convert.ToInt32(Scripty.Service.Trail.ConfigAction.imported);

@@ -1,6 +1,4 @@
-using Microsoft.Web.WebView2.WinForms;
 using System.Windows.Forms;
-using static Scripty.Core.DashDoc.DashDoc;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace Scripty.Dashboard

@@ -1,14 +1,9 @@
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
 using Svg;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.IO.Compression;
-using System.Management.Automation;
 using System.Text.Json;
 using System.Windows.Forms.Design;
-using static Scripty.Core.Tasks.Task;
-using static Scripty.Dashboard.Web.LocalMiddleware;
 using static System.IO.File;
 using static System.String;
 using static System.Text.Encoding;

@@ -1,10 +1,7 @@
-using Scripty.CTE;
-using Scripty.Dashboard.Properties;
 
 #pragma warning disable CA1416 // Überprüfen der plattformübergreifenden Kompatibilität
 
 #if DEBUG
-using Scripty.Dashboard.UI;
 using System.Security.Authentication;
 using System.Web;
 #endif

@@ -5,8 +5,6 @@ using Microsoft.CodeAnalysis.CSharp.Scripting;
 using Microsoft.CodeAnalysis.CSharp;
 using NLog;
 using Svg;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
 using System.Text.Json;
 using System.Text.Encodings.Web;
 using Microsoft.Win32;

@@ -115,6 +115,7 @@ public partial class vHome : Form
         // Only presses on the bar start a drag; the other header controls keep their own mouse
         // handling.
         windowBar.MouseDown += new MouseEventHandler(WindowBar_MouseDown);
+        windowBar.MouseMove += new MouseEventHandler(WindowBar_MouseMove);
         Controls.Add(windowBar);
     }
 

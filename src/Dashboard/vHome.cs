@@ -576,6 +576,7 @@ namespace Scripty.Dashboard
 			CurtainInitialLoad.Visible = false;
 			// The timer is stopped so the handler runs once per start.
 			Timer.Stop();
+			Timer.Tick -= new EventHandler(event_OpensCurtain_do);
 			// The shadow is applied only after the curtain is hidden, when the window is first
 			// shown.
 			new DropShadow().ApplyShadows(this);
@@ -640,8 +641,23 @@ namespace Scripty.Dashboard
 			{
 				// Capture is released first, so Windows can take over the mouse for the caption
 				// drag started by the message below.
-				ReleaseCapture();
-				SendMessage(Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
+				if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+				{
+					ReleaseCapture();
+					SendMessage(Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
+				}
+				// Without user32 the window follows the mouse itself
+				WindowBarDragStart = e.Location;
+			}
+		}
+
+		private Point WindowBarDragStart;
+
+		private void WindowBar_MouseMove(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left && Environment.OSVersion.Platform != PlatformID.Win32NT)
+			{
+				Location = new Point(Location.X + e.X - WindowBarDragStart.X, Location.Y + e.Y - WindowBarDragStart.Y);
 			}
 		}
 
@@ -657,6 +673,7 @@ namespace Scripty.Dashboard
 		private void OpensCurtainSwitchLoad()
 		{
 			Timer.Interval = OpensSwitchLoadCurtainAfterXMilliseconds;
+			Timer.Tick -= new EventHandler(event_OpensSwitchCurtain_do);
 			Timer.Tick += new EventHandler(event_OpensSwitchCurtain_do);
 			Timer.Start();
 		}

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Scripty.Service;
+using Keys = System.Windows.Forms.Keys;
 
 using NLog;
 

@@ -1,4 +1,3 @@
-using ScriptyCustomScriptFunctions;
 
 namespace Scripty.Dashboard;
 

@@ -11,24 +11,20 @@ using System.Globalization;
 using System.Linq;
 using System.IO;
 using System.Text.Json;
-using Scripty.Service.Model.Accounts;
-using Scripty.Service.Model;
-using Scripty.Service.Plugins;
+using static Scripty.Service.Model.Accounts;
+using static Scripty.Service.Model;
+using Scripty.Service;
 using Scripty.Service.Script;
-using Scripty.Service.Crypto;
 using NLog;
 using static System.Collections.Specialized.BitVector32;
 using static Scripty.Service.Script.Parameters;
 using System.Xml.Linq;
-using static Scripty.Service.LogToFile;
-using Scripty.Debug;
 
 namespace Scripty.Dashboard {
   public partial class vTasks : Form {
     private static BackgroundWorker backgroundWorkerPrepareTaskStart = new BackgroundWorker();
     // private scope
     private static readonly string Placeholder_taskTitle = $"{CoreInfo.Keyword.SpaceTitle} {CoreInfo.Keyword.TaskTitle}";
-    private static readonly string Placeholder_pathAccount = $"{CoreInfo.Keyword.AccountTitle} -  {CoreInfo.Keyword.SpaceTitle}";
     private static readonly string Placeholder_pathDestination = $"{CoreInfo.Keyword.DestinationTitle} {CoreInfo.Keyword.TaskRepository}";
     // Parameter
     private static readonly string ParameterCategory_variables = Language.Text("src.Keystone.Forms.Model.Options.BaseForm.vTasks.cs", 1, "Variables_with_number");

@@ -57,15 +57,6 @@ namespace Scripty.Dashboard
         private static ScriptyButton buttonTaskDelete = new ScriptyButton();
         private static ScriptyButton buttonTaskAddFollowedBys = new ScriptyButton();
         private static ScriptyButton buttonTaskAddKeys = new ScriptyButton();
-        private static ScriptyButton buttonTaskOpenSmart = new ScriptyButton();
-        private static ScriptyButton buttonTaskInfoSmart = new ScriptyButton();
-        private static ScriptyButton buttonTaskCleanSmart = new ScriptyButton();
-        private static ScriptyButton buttonTaskEditSmart = new ScriptyButton();
-        private static ScriptyButton buttonTaskSortSmart = new ScriptyButton();
-        private static ScriptyButton buttonTaskCloneSmart = new ScriptyButton();
-        private static ScriptyButton buttonTaskDeleteSmart = new ScriptyButton();
-        private static ScriptyButton buttonTaskAddFollowedBysSmart = new ScriptyButton();
-        private static ScriptyButton buttonTaskAddKeysSmart = new ScriptyButton();
 
         private static ScriptyTextBox textBoxParameterCreate = new ScriptyTextBox();
         #endregion

@@ -435,7 +435,7 @@ public partial class vTasks
                     {
                         // Variables
                         Color ColorText = ColorTranslator.FromHtml(Style.mainTextColor);
-                        Image ColorIcon = Scripty.ResourceImages.ScriptyKeys_shape;
+                        Image ColorIcon = Scripty.Dashboard.ResourceImages.ScriptyKeys_shape;
 
                         // An inactive key only greys the text. The normal key icon is kept.
                         if (Scripty.Service.Keys.Exists(param.Key, Scripty.Service.Model.StatusSelection.Inactive))
@@ -449,7 +449,7 @@ public partial class vTasks
                         if (Scripty.Service.Keys.Exists(param.Key, Scripty.Service.Model.StatusSelection.Deleted) || Scripty.Service.Keys.Exists(param.Key, Scripty.Service.Model.StatusSelection.All) == false)
                         {
                             ColorText = ColorTranslator.FromHtml(Style.outputErrorColor);
-                            ColorIcon = Scripty.ResourceImages.ScriptyKeys_error;
+                            ColorIcon = Scripty.Dashboard.ResourceImages.ScriptyKeys_error;
                         }
 
                         #region --- rounded panel .keys -----------------------------------------------------------------------
@@ -592,7 +592,7 @@ public partial class vTasks
                         // Variables
                         string FollowedByPath = "";
                         Color ColorText = ColorTranslator.FromHtml(Style.mainTextColor);
-                        Image ColorIcon = Scripty.ResourceImages.ScriptyFollowed_shape;
+                        Image ColorIcon = Scripty.Dashboard.ResourceImages.ScriptyFollowed_shape;
 
                         // Check for task
                         if (FollowedBy.Length == 2)
@@ -607,7 +607,7 @@ public partial class vTasks
                             if (Scripty.Service.Model.Accounts.Tasks.Exists(FollowedBy[1], Scripty.Service.Model.StatusSelection.Deleted) || Scripty.Service.Model.Accounts.Tasks.Exists(FollowedBy[1], Scripty.Service.Model.StatusSelection.All) == false)
                             {
                                 ColorText = ColorTranslator.FromHtml(Style.outputErrorColor);
-                                ColorIcon = Scripty.ResourceImages.ScriptyFollowed_error;
+                                ColorIcon = Scripty.Dashboard.ResourceImages.ScriptyFollowed_error;
                             }
                         }
 
@@ -624,7 +624,7 @@ public partial class vTasks
                             if (Scripty.Service.Model.Accounts.Exists(FollowedBy[0], Scripty.Service.Model.StatusSelection.Deleted) || Scripty.Service.Model.Accounts.Exists(FollowedBy[0], Scripty.Service.Model.StatusSelection.All) == false)
                             {
                                 ColorText = ColorTranslator.FromHtml(Style.outputErrorColor);
-                                ColorIcon = Scripty.ResourceImages.ScriptyFollowed_error;
+                                ColorIcon = Scripty.Dashboard.ResourceImages.ScriptyFollowed_error;
                             }
                         }
 
@@ -726,7 +726,7 @@ public partial class vTasks
                                 // tasks. It becomes null, so CreatePath receives no position.
                                 offsetParameter = offsetParameter is null ? default(int?) : offsetParameter == 0 ? default(int?) : offsetParameter;
 
-                                FollowedByPath = Scripty.Service.Model.CreatePath(FollowedBy[0], FollowedBy[1], Scripty.Service.Model.StatusSelection.Active, offsetParameter, false, true, true, this.Placeholder_pathAccount);
+                                FollowedByPath = Scripty.Service.Model.CreatePath(FollowedBy[0], FollowedBy[1], Scripty.Service.Model.StatusSelection.Active, offsetParameter, false, true, true, Placeholder_pathAccount);
                             }
 
                             // Insert path
@@ -734,7 +734,7 @@ public partial class vTasks
                             {
                                 // Account-only entries have no task and no position. Both are
                                 // passed as null.
-                                FollowedByPath = Scripty.Service.Model.CreatePath(FollowedBy[0], null, Scripty.Service.Model.StatusSelection.Active, null, false, true, true, this.Placeholder_pathAccount);
+                                FollowedByPath = Scripty.Service.Model.CreatePath(FollowedBy[0], null, Scripty.Service.Model.StatusSelection.Active, null, false, true, true, Placeholder_pathAccount);
                             }
 
                             parameterTitle.Text = FollowedByPath;
@@ -938,14 +938,14 @@ public partial class vTasks
                 // then keep empty text.
                 if (runCount == 1)
                 {
-                    taskLastRun.Text = this.TaskRunningInfo_lastFirst.Replace("<date>", myDateTime.ToString("dd.MM.yyyy HH:mm:ss.fff"));
-                    taskRunCount.Text = this.TaskRunningInfo_runCounts1;
+                    taskLastRun.Text = TaskRunningInfo_lastFirst.Replace("<date>", myDateTime.ToString("dd.MM.yyyy HH:mm:ss.fff"));
+                    taskRunCount.Text = TaskRunningInfo_runCounts1;
                 }
 
                 if (runCount > 1)
                 {
-                    taskLastRun.Text = this.TaskRunningInfo_lastRun.Replace("<date>", myDateTime.ToString("dd.MM.yyyy HH:mm:ss.fff"));
-                    taskRunCount.Text = this.TaskRunningInfo_runCounts2.Replace("<number>", runCount.ToString());
+                    taskLastRun.Text = TaskRunningInfo_lastRun.Replace("<date>", myDateTime.ToString("dd.MM.yyyy HH:mm:ss.fff"));
+                    taskRunCount.Text = TaskRunningInfo_runCounts2.Replace("<number>", runCount.ToString());
                 }
             }
             else

@@ -1,8 +1,4 @@
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
 using Scripty.Service;
-using Scripty.Service.Modules;
-using Scripty.Service.Trail;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -132,7 +128,7 @@ namespace Scripty.Dashboard
                     // shown in the selection panel. A failed move still contributes its trail
                     // entries, and it only sets the flag that shows the error box later.
                     Exchange exchange = Scripty.Service.Model.Accounts.Tasks.Move(taskkey, accountkey, currentAccountUuid);
-                    if (exchange.Feedback != Service.Exchange.FeedbackType.OperationSucceded)
+                    if (exchange.Feedback != Service.Exchange.FeedbackStatus.Good)
                     {
                         errorOccured = true;
                     }

@@ -121,7 +121,7 @@ namespace Scripty.Dashboard
 
             // Called after the columns and owner-draw handlers are set up, so the 36 px row height
             // applies to the finished list.
-            controls.SetHeight(listViewFollowedBys, 36);
+            Dashboard.Controls.SetHeight(listViewFollowedBys, 36);
 
 
             //-------------------------------------------//
@@ -162,7 +162,7 @@ namespace Scripty.Dashboard
             lvwColumnSorter = new ListViewColumnSorter();
             listViewKeys.ListViewItemSorter = lvwColumnSorter;
 
-            controls.SetHeight(listViewKeys, 36);
+            Dashboard.Controls.SetHeight(listViewKeys, 36);
 
             //-------------------------------------------//
             // Library list
@@ -201,7 +201,7 @@ namespace Scripty.Dashboard
             lvwColumnSorter = new ListViewColumnSorter();
             listViewLibrary.ListViewItemSorter = lvwColumnSorter;
 
-            controls.SetHeight(listViewLibrary, 36);
+            Dashboard.Controls.SetHeight(listViewLibrary, 36);
 
             //-------------------------------------------//
             // Scrollbar cover
