@@ -1506,7 +1506,7 @@ namespace Scripty.Dashboard
           if (Scripty.Service.Model.Accounts.All(StatusSelection.Active, SortingType.Default).Count + Scripty.Service.Model.Accounts.All(StatusSelection.Inactive, SortingType.Default).Count >= Scripty.Service.License.licensedAccountsAmount)
           {
             logger.Info("License limit amount of account repositories reached");
-            MessageBox.Show(MessageBox_accountAddingLicenseMaxReachedText.Replace("<used>", Scripty.Service.License.licensedAccountsAmount.ToString()).Replace("<licensed>", Scripty.Service.License.licensedAccountsAmount.ToString()), MessageBox_accountAddingLicenseMaxReached, buttons: MessageBoxButtons.OK, icon: MessageBoxIcon.Warning);
+            MessageBox.Show(MessageBox_accountAddingLicenseMaxReachedText.Replace("<used>", (Scripty.Service.Model.Accounts.All(StatusSelection.Active, SortingType.Default).Count + Scripty.Service.Model.Accounts.All(StatusSelection.Inactive, SortingType.Default).Count).ToString()).Replace("<licensed>", Scripty.Service.License.licensedAccountsAmount.ToString()), MessageBox_accountAddingLicenseMaxReached, buttons: MessageBoxButtons.OK, icon: MessageBoxIcon.Warning);
             return;
           }
           string AccountUuid = Scripty.Service.Model.Accounts.Add(AccountTitle, null, null);

@@ -253,7 +253,7 @@ namespace Scripty.Service
                 // and so land in the local store.
                 Msg.TargetAccountUuid = Accounts.Add(Accounts.ByUuid(Msg.SourceAccountUuid, StatusSelection.Active, Msg).Title, Msg.IdKey);
                 Msg.FollowedByLinks = new List<KeyValuePair<string, string>>();
-                foreach (Accounts.Tasks Task in Accounts.Children(Msg.SourceAccountUuid, StatusSelection.Active, GetChildSortingFromString(Accounts.ByUuid(Msg.SourceAccountUuid, StatusSelection.Active).ChildSorting), Msg))
+                foreach (Accounts.Tasks Task in Accounts.Children(Msg.SourceAccountUuid, StatusSelection.Active, GetChildSortingFromString(Accounts.ByUuid(Msg.SourceAccountUuid, StatusSelection.Active, Msg).ChildSorting), Msg))
                 {
                     switch (Task.Type)
                     {
@@ -352,7 +352,7 @@ namespace Scripty.Service
                 // This has the same alignment rule as in Export: z must track FollowedByLinks
                 // index for index, so both loops need the same task order.
                 var z = 0;
-                foreach (Accounts.Tasks ParentTask in Accounts.Children(Msg.SourceAccountUuid, StatusSelection.Active, GetChildSortingFromString(Accounts.ByUuid(Msg.SourceAccountUuid, StatusSelection.Active).ChildSorting), Msg))
+                foreach (Accounts.Tasks ParentTask in Accounts.Children(Msg.SourceAccountUuid, StatusSelection.Active, GetChildSortingFromString(Accounts.ByUuid(Msg.SourceAccountUuid, StatusSelection.Active, Msg).ChildSorting), Msg))
                 {
                     foreach (Accounts.Tasks.Parameters Parameter in Accounts.Tasks.Children(ParentTask.Uuid, StatusSelection.Active, SortingType.Default, Msg))
                     {

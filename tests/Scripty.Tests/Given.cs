@@ -61,6 +61,20 @@ namespace Scripty.Tests
             return System.IO.File.Exists(File) ? System.IO.File.ReadAllText(File) : "";
         }
 
+        /// <summary>
+        /// Rows of config_trail, the trail of property changes
+        /// </summary>
+        public static long ConfigTrails()
+        {
+            string File = Path.Combine(Model.DefaultAppDirectories(Model.AppDirectories.Data), "data.trail.configurations.db");
+            using (var Connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + File + "; Version=3;"))
+            using (var Count = new System.Data.SQLite.SQLiteCommand("SELECT COUNT(*) FROM config_trail", Connection))
+            {
+                Connection.Open();
+                return (long)Count.ExecuteScalar();
+            }
+        }
+
         public static Trail LastTrail(string TaskUuid) => Data.GetTaskTrailList(100, "WHERE uuid_task == '" + TaskUuid + "'").LastOrDefault();
     }
 }

@@ -106,3 +106,43 @@ namespace Scripty.Tests
         }
     }
 }
+
+namespace Scripty.Tests
+{
+    public class AccountRules
+    {
+        [Fact]
+        public void ExportImportRoundTripKeepsTasksParametersAndLinks()
+        {
+            string First = Given.Task("Powershell", "param($who) Write-Host $who", out string Account);
+            string Second = Model.Accounts.Tasks.AddCSharp("Second", Account);
+            Given.Variable(First, Account, "who", "ignored");
+            Model.Accounts.Tasks.Parameters.Add(Account + "/" + Second, First, Account, Model.propertiesValue_followed);
+            Model.Accounts.SetChildSortingType(Account, Model.SortingType.Ranking);
+            Assert.True(Model.Accounts.Tasks.RankUp(Second, Account));
+
+            Exchange Exported = Model.Accounts.Export(Account, Model.ExportFileName("Round trip", 1));
+            Assert.Equal(Exchange.FeedbackStatus.Good, Exported.Feedback);
+            Exchange Imported = Model.Accounts.Import(Exported.Path);
+            Assert.Equal(Exchange.FeedbackStatus.Good, Imported.Feedback);
+
+            List<Model.Accounts.Tasks> Tasks = Model.Accounts.Children(Imported.TargetAccountUuid);
+            Assert.Equal(new[] { "Second", "PowerShell task" }, Tasks.Select(t => t.Title));
+            List<Model.Accounts.Tasks.Parameters> Parameters = Model.Accounts.Tasks.Children(Tasks[1].Uuid);
+            Assert.Contains(Parameters, p => p.Type == Model.propertiesValue_variable && p.Key == "who");
+            Assert.Contains(Parameters, p => p.Type == Model.propertiesValue_followed && p.Key == Imported.TargetAccountUuid + "/" + Tasks[0].Uuid);
+            Assert.Equal("param($who) Write-Host $who", File.ReadAllText(Tasks[1].Path));
+        }
+
+        [Fact]
+        public void OnlyInactiveAccountsAreDeleted()
+        {
+            Given.App();
+            string Account = Model.Accounts.Add("Delete rule");
+            Assert.False(Model.Accounts.Delete(Account));
+            Assert.True(Model.Accounts.Disable(Account));
+            Assert.True(Model.Accounts.Delete(Account));
+            Assert.True(Model.Accounts.Exists(Account, Model.StatusSelection.Deleted));
+        }
+    }
+}
