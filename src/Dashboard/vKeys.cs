@@ -520,7 +520,7 @@ namespace Scripty.Dashboard
                         {
                             if (MaxAmountVisibleItems > itemCounter)
                             {
-                                notChangedFinishedItems += $"   • " + Keys.GetKeyName(keyUuid, StatusSelection.Inactive) + System.Environment.NewLine;
+                                notChangedFinishedItems += $"   • " + Keys.GetKeyName(keyUuid, StatusSelection.Active) + System.Environment.NewLine;
                             }
                             else if (MaxAmountVisibleItems == itemCounter)
                             {
@@ -811,7 +811,7 @@ namespace Scripty.Dashboard
                 if (selectedKeyNameInput.Length > 0 && selectedKeyNameInput != Placeholder_keyName &&
                     selectedKeyPasswordInput.Length > 0 && selectedKeyPasswordInput != Placeholder_keyPassword)
                 {
-                    if (Keys.ByUuid(selectedKeyUuid, StatusSelection.Active).Name != selectedKeyNameInput)
+                    if (Keys.ByUuid(selectedKeyUuid, StatusSelection.All).Name != selectedKeyNameInput)
                     {
                         // The rename trail entry is added only when RememberName reports success.
                         if (Keys.RememberName(selectedKeyUuid, selectedKeyNameInput))

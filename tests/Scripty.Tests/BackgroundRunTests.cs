@@ -19,9 +19,11 @@ namespace Scripty.Tests
             Given.Variable(Succeeding, Account, "name", "World");
             Given.Key(Succeeding, Account, "secret", "p4ss");
             FollowUp = Model.Accounts.Tasks.AddCSharp("Follow-up", Account);
-            File.WriteAllText(Model.Accounts.Tasks.ByUuid(FollowUp).Path, "Console.WriteLine(\"param \" + param[\"who\"]);\nConsole.WriteLine(\"key \" + key[\"token\"]);\n");
+            File.WriteAllText(Model.Accounts.Tasks.ByUuid(FollowUp).Path, "Console.WriteLine(\"param \" + param[\"who\"]);\nConsole.WriteLine(\"key \" + key[\"token\"]);\nConsole.WriteLine(\"keys \" + string.Join(\",\", key.Keys));\n");
             Given.Variable(FollowUp, Account, "who", "Ada");
             Given.Key(FollowUp, Account, "token", "k3y");
+            Given.Key(FollowUp, Account, "stale", "old");
+            Keys.Disable(Keys.All().Single(k => k.Name == "stale").Uuid);
             Model.Accounts.Tasks.Parameters.Add(Account + "/" + FollowUp, Succeeding, Account, Model.propertiesValue_followed);
 
             Failing = Given.Task("Powershell", PowerShellScript, out string FailingAccount);
@@ -50,6 +52,7 @@ namespace Scripty.Tests
             // Its follow-up, a C# task, ran after it with its own variable and key
             Assert.Matches(@"\|INFO\|\d{17}\|param Ada", Given.StreamFile(FollowUp));
             Assert.Matches(@"\|INFO\|\d{17}\|key k3y", Given.StreamFile(FollowUp));
+            Assert.Matches(@"\|INFO\|\d{17}\|keys token\r?\n", Given.StreamFile(FollowUp));
             Assert.Equal((int)Runner.FinishState.Successful, Given.LastTrail(FollowUp).FinishState);
 
             // Write-Error: an ERROR line, a runtime error, and no follow-up
