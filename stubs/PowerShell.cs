@@ -121,7 +121,7 @@ try {
             Pwsh = Process.Start(Start);
             Pwsh.ErrorDataReceived += (sender, e) => { if (!string.IsNullOrEmpty(e.Data)) Add("Error", e.Data); };
             Pwsh.BeginErrorReadLine();
-            return Task.Run(() =>
+            return new Invocation(Task.Run(() =>
             {
                 string Line;
                 while ((Line = Pwsh.StandardOutput.ReadLine()) != null)
@@ -139,7 +139,27 @@ try {
                     }
                 }
                 Pwsh.WaitForExit();
-            });
+            }));
+        }
+
+        /// <summary>
+        /// The running invocation; its wait handle may be closed before the script ends
+        /// </summary>
+        private sealed class Invocation : IAsyncResult
+        {
+            public readonly Task Work;
+            private readonly ManualResetEvent Done = new ManualResetEvent(false);
+
+            public Invocation(Task Work)
+            {
+                this.Work = Work;
+                Work.ContinueWith(t => { try { Done.Set(); } catch (ObjectDisposedException) { } });
+            }
+
+            public bool IsCompleted => Work.IsCompleted;
+            public WaitHandle AsyncWaitHandle => Done;
+            public object AsyncState => null;
+            public bool CompletedSynchronously => false;
         }
 
         private void Add(string Stream, string Text)
@@ -158,7 +178,7 @@ try {
 
         public PSDataCollection<PSObject> EndInvoke(IAsyncResult Result)
         {
-            ((Task)Result).Wait();
+            ((Invocation)Result).Work.Wait();
             return new PSDataCollection<PSObject>();
         }
 

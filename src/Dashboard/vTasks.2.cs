@@ -92,9 +92,7 @@ public partial class vTasks : Form
         buttonTaskOpenSmart.BackgroundImageLayout = ImageLayout.Zoom;
         // Each button gets its own tooltip instance rather than sharing one.
         ScriptyToolTip toolTip_openScriptySmart = new ScriptyToolTip();
-        // Plain string concatenation, not string.Format, builds this text. The prefix is used as
-        // it stands.
-        toolTip_openScriptySmart.SetToolTip(buttonTaskOpenSmart, ButtonText_smartButton + " " + ToolTipText_openTaskScriptInEditor);
+        toolTip_openScriptySmart.SetToolTip(buttonTaskOpenSmart, string.Format(ButtonText_smartButton, ToolTipText_openTaskScriptInEditor));
 
         //ButtonTaskInfoSmart
 
@@ -112,7 +110,7 @@ public partial class vTasks : Form
         buttonTaskInfoSmart.BackgroundImage = vHome.SvgTaskInfo;
         buttonTaskInfoSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskInfoSmart = new ScriptyToolTip();
-        toolTip_taskInfoSmart.SetToolTip(buttonTaskInfoSmart, ButtonText_smartButton + " " + ToolTipText_taskInfo);
+        toolTip_taskInfoSmart.SetToolTip(buttonTaskInfoSmart, string.Format(ButtonText_smartButton, ToolTipText_taskInfo));
 
         //ButtonTaskCleanSmart
 
@@ -130,7 +128,7 @@ public partial class vTasks : Form
         buttonTaskCleanSmart.BackgroundImage = vHome.SvgClearTaskHistory;
         buttonTaskCleanSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskCleanSmart = new ScriptyToolTip();
-        toolTip_taskCleanSmart.SetToolTip(buttonTaskCleanSmart, ButtonText_smartButton + " " + ToolTipText_cleanTaskHistory);
+        toolTip_taskCleanSmart.SetToolTip(buttonTaskCleanSmart, string.Format(ButtonText_smartButton, ToolTipText_cleanTaskHistory));
 
         //ButtonTaskEditSmart
 
@@ -148,7 +146,7 @@ public partial class vTasks : Form
         buttonTaskEditSmart.BackgroundImage = vHome.SvgEditTask;
         buttonTaskEditSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskEditSmart = new ScriptyToolTip();
-        toolTip_taskEditSmart.SetToolTip(buttonTaskEditSmart, ButtonText_smartButton + " " + ToolTipText_editTask);
+        toolTip_taskEditSmart.SetToolTip(buttonTaskEditSmart, string.Format(ButtonText_smartButton, ToolTipText_editTask));
 
         //ButtonTaskSortSmart
 
@@ -166,7 +164,7 @@ public partial class vTasks : Form
         buttonTaskSortSmart.BackgroundImage = vHome.SvgSortTasks;
         buttonTaskSortSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskSortSmart = new ScriptyToolTip();
-        toolTip_taskSortSmart.SetToolTip(buttonTaskSortSmart, ButtonText_smartButton + " " + ToolTipText_reorderTasks);
+        toolTip_taskSortSmart.SetToolTip(buttonTaskSortSmart, string.Format(ButtonText_smartButton, ToolTipText_reorderTasks));
 
         //ButtonTaskCloneSmart
 
@@ -183,7 +181,7 @@ public partial class vTasks : Form
         buttonTaskCloneSmart.BackgroundImage = vHome.SvgCloneTask;
         buttonTaskCloneSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskCloneSmart = new ScriptyToolTip();
-        toolTip_taskCloneSmart.SetToolTip(buttonTaskCloneSmart, ButtonText_smartButton + " " + ToolTipText_cloneTask);
+        toolTip_taskCloneSmart.SetToolTip(buttonTaskCloneSmart, string.Format(ButtonText_smartButton, ToolTipText_cloneTask));
 
         //ButtonTaskDeleteSmart
 
@@ -202,7 +200,7 @@ public partial class vTasks : Form
         buttonTaskDeleteSmart.BackgroundImage = vHome.SvgDeleteTask;
         buttonTaskDeleteSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskDeleteSmart = new ScriptyToolTip();
-        toolTip_taskDeleteSmart.SetToolTip(buttonTaskDeleteSmart, ButtonText_smartButton + " " + ToolTipText_deleteTask);
+        toolTip_taskDeleteSmart.SetToolTip(buttonTaskDeleteSmart, string.Format(ButtonText_smartButton, ToolTipText_deleteTask));
 
         //ButtonTaskAddTasksSmart
 
@@ -220,7 +218,7 @@ public partial class vTasks : Form
         buttonTaskAddTasksSmart.BackgroundImage = vHome.SvgAddTasks;
         buttonTaskAddTasksSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskAddTasksSmart = new ScriptyToolTip();
-        toolTip_taskAddTasksSmart.SetToolTip(buttonTaskAddTasksSmart, ButtonText_smartButton + " " + ToolTipText_addTaskFromLibrary);
+        toolTip_taskAddTasksSmart.SetToolTip(buttonTaskAddTasksSmart, string.Format(ButtonText_smartButton, ToolTipText_addTaskFromLibrary));
 
         //ButtonTaskAddFollowedBysSmart
 
@@ -238,7 +236,7 @@ public partial class vTasks : Form
         buttonTaskAddFollowedBysSmart.BackgroundImage = vHome.SvgAddFollowedBys;
         buttonTaskAddFollowedBysSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskAddFollowedBysSmart = new ScriptyToolTip();
-        toolTip_taskAddFollowedBysSmart.SetToolTip(buttonTaskAddFollowedBysSmart, ButtonText_smartButton + " " + ToolTipText_addFollowedBys);
+        toolTip_taskAddFollowedBysSmart.SetToolTip(buttonTaskAddFollowedBysSmart, string.Format(ButtonText_smartButton, ToolTipText_addFollowedBys));
 
         //ButtonTaskAddKeysSmart
 
@@ -255,7 +253,7 @@ public partial class vTasks : Form
         buttonTaskAddKeysSmart.BackgroundImage = vHome.SvgAddKeys;
         buttonTaskAddKeysSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskAddKeysSmart = new ScriptyToolTip();
-        toolTip_taskAddKeysSmart.SetToolTip(buttonTaskAddKeysSmart, ButtonText_smartButton + " " + ToolTipText_addKeys);
+        toolTip_taskAddKeysSmart.SetToolTip(buttonTaskAddKeysSmart, string.Format(ButtonText_smartButton, ToolTipText_addKeys));
 
         //ButtonTaskRunAllSmart
 
@@ -275,7 +273,7 @@ public partial class vTasks : Form
         buttonTaskRunAllSmart.BackgroundImage = vHome.SvgMultiRocket;
         buttonTaskRunAllSmart.BackgroundImageLayout = ImageLayout.Zoom;
         ScriptyToolTip toolTip_taskRunAllSmart = new ScriptyToolTip();
-        toolTip_taskRunAllSmart.SetToolTip(buttonTaskRunAllSmart, ButtonText_smartButton + " " + ToolTipText_runAllTasks);
+        toolTip_taskRunAllSmart.SetToolTip(buttonTaskRunAllSmart, string.Format(ButtonText_smartButton, ToolTipText_runAllTasks));
     }
     #endregion
 }

@@ -331,7 +331,7 @@ namespace Scripty.Dashboard
             int[] ButtonPositions = Service.Model.Accounts.SmartButtonsPositions();
 
             int Amount = 0;
-            if (ButtonPressCount.Length >= ButtonId)
+            if (ButtonPressCount.Length > ButtonId)
             {
                 Amount = ButtonPressCount[ButtonId] + 1;
                 ButtonPressCount[ButtonId] = Amount;

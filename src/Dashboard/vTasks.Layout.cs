@@ -368,7 +368,7 @@ public partial class vTasks : Form
         // Called with an empty string when SelectTaskByUuid is used without an argument.
         Service.Runner.SetTaskCompleting(TaskUuid);
         PrintTaskStreamAsync();
-        SendTaskMetaToOpenButton(TaskUuid);
+        SendTaskMetaToOpenButton(TaskUuid == "" ? null : TaskUuid);
     }
 
     // Mark the tasks

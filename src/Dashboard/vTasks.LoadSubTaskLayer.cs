@@ -361,6 +361,7 @@ public partial class vTasks
                         // The value is read by parameter uuid, not by key, so two parameters with
                         // the same key keep separate values.
                         variableValue.Text = Scripty.Service.Model.Accounts.Tasks.Parameters.Value(param.Uuid);
+                        variableValue.TextChanged += new EventHandler(this.event_parameterValue_TextChanged);
 
                         // Add to container
                         taskParameterRow.Controls.Add(variableValue);

@@ -700,6 +700,8 @@ namespace Scripty.Dashboard
             ShowMenuExtra(false);
             string taskUuid = SenderTaskUuid(sender);
             if (!TaskIsReady(taskUuid, MessageBox_taskCleaning)) return;
+            // The stream file goes to the archive, the console starts anew
+            Model.Archive(Model.AppDirectories.Work, taskUuid);
             Service.Stream.ClearStream(taskUuid, Model.DefaultAppDirectories(Model.AppDirectories.Work));
             Runner.ClearConsoleTaskStreamLinkPosition(taskUuid);
             SelectTaskByUuid(taskUuid);
@@ -849,6 +851,18 @@ namespace Scripty.Dashboard
                     new Trail.Config() { Action = (int)Model.AppAction.ParameterDelete, Uuid = button.EP_ParameterUuid, UuidType = (int)Model.UuidType.ParameterUuid, ResultCollection = new List<Trail.Config.Result>() { Trail.AddChangedValueToResult(18, Model.propertiesValue_deleted) } }
                 });
                 ReloadTasks(button.EP_TaskUuid, Model.AppAction.ParameterDelete);
+            }
+        }
+
+        /// <summary>
+        /// Stores a variable value edited on its card
+        /// </summary>
+        private void event_parameterValue_TextChanged(object sender, EventArgs e)
+        {
+            ScriptyTextBox box = (ScriptyTextBox)sender;
+            if (Model.InstanceIsInDesignerMode && !Runner.IsTaskRunning(box.EP_TaskUuid) && Model.Accounts.Tasks.Parameters.RememberValue(box.Text, box.EP_ParameterUuid))
+            {
+                foreach (Control label in Controls.Find("lab_config_saved-" + box.EP_TaskUuid, true)) label.Text = AutoSave_saved;
             }
         }
 

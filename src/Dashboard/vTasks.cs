@@ -483,6 +483,7 @@ namespace Scripty.Dashboard
         /// </summary>
         private void event_listViewFollowed_ColumnClick(object sender, ColumnClickEventArgs e)
         {
+            lvwColumnSorter = (ListViewColumnSorter)((ListView)sender).ListViewItemSorter;
             // Determine whether the column is the same as the last column clicked.
             if (e.Column == this.lvwColumnSorter.SortColumn)
             {
@@ -512,6 +513,7 @@ namespace Scripty.Dashboard
         /// </summary>
         private void event_listViewKeys_ColumnClick(object sender, ColumnClickEventArgs e)
         {
+            lvwColumnSorter = (ListViewColumnSorter)((ListView)sender).ListViewItemSorter;
             // Determine whether the column is the same as the last column clicked.
             if (e.Column == this.lvwColumnSorter.SortColumn)
             {
@@ -539,6 +541,7 @@ namespace Scripty.Dashboard
         /// </summary>
         private void event_listViewAdd_ColumnClick(object sender, ColumnClickEventArgs e)
         {
+            lvwColumnSorter = (ListViewColumnSorter)((ListView)sender).ListViewItemSorter;
             // Determine whether the column is the same as the last column clicked.
             if (e.Column == this.lvwColumnSorter.SortColumn)
             {

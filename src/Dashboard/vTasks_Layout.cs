@@ -113,9 +113,8 @@ namespace Scripty.Dashboard
             listViewFollowedBys.Columns.Add(FollowedByListHeader[3], frameWidth - SystemInformation.VerticalScrollBarWidth * 2 - 400 - 25);
             listViewFollowedBys.Columns.Add(FollowedByListHeader[4], 400);
 
-            // One sorter field is shared by all three lists, and each list builds a new one. After
-            // this method runs, the field refers to the library list's sorter, so column-click
-            // handlers that use the field act on that instance.
+            // Each list builds its own sorter; the column-click handlers take the sorter of the
+            // list that was clicked.
             lvwColumnSorter = new ListViewColumnSorter();
             listViewFollowedBys.ListViewItemSorter = lvwColumnSorter;
 

@@ -422,6 +422,9 @@ namespace Scripty.Service
                     // The exchange uuid is looked up before the settings are loaded, using the
                     // rank read above.
                     string ExchangeTaskUuid = Accounts.ChildRankHigherUuid(AccountUuid, ThisRankValue);
+                    if (ExchangeTaskUuid == null) {
+                        return true;
+                    }
 
                     if (LoadProperties(Msg) != null)
                     {
@@ -456,9 +459,8 @@ namespace Scripty.Service
                                     } 
                                 }
 
-                                // A save happens only when both tasks were found in this account.
-                                // Otherwise nothing is written, and the method still ends by
-                                // returning true.
+                                // A save happens only when both tasks were found in this account;
+                                // the method still ends by returning true.
                                 if (FoundTask) {
                                     if (FoundExchange) {
                                         return SaveProperties(Msg); 
@@ -488,6 +490,9 @@ namespace Scripty.Service
                     }
 
                     string ExchangeTaskUuid = Accounts.ChildRankLowerUuid(AccountUuid, ThisRankValue);
+                    if (ExchangeTaskUuid == null) {
+                        return true;
+                    }
 
                     if (LoadProperties(Msg) != null)
                     {

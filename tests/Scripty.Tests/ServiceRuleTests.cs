@@ -146,3 +146,22 @@ namespace Scripty.Tests
         }
     }
 }
+
+namespace Scripty.Tests
+{
+    public class TaskRules
+    {
+        [Fact]
+        public void RankUpAndDownStopAtTheEnds()
+        {
+            Given.Task("Powershell", "", out string Account);
+            Model.Accounts.Tasks.AddPowerShell("Second", Account);
+            List<Model.Accounts.Tasks> Tasks = Model.Accounts.Children(Account);
+            Assert.True(Model.Accounts.Tasks.RankUp(Tasks[0].Uuid, Account));
+            Assert.True(Model.Accounts.Tasks.RankDown(Tasks[1].Uuid, Account));
+            Model.Accounts.Tasks.Disable(Tasks[1].Uuid, Account);
+            Assert.True(Model.Accounts.Tasks.RankDown(Tasks[0].Uuid, Account));
+            Assert.Equal(new[] { "1", "2" }, Model.Accounts.Children(Account, Model.StatusSelection.All).Select(t => t.Rank));
+        }
+    }
+}
