@@ -210,14 +210,6 @@ namespace Scripty.Dashboard
             }
 
             //
-            // Just for safety reasons when there could be an indirect close
-            //
-            if (Model.InstanceIsInDesignerMode == true)
-            {
-                Data.CleanUpInstanceDesignerModeList("data.core.db");
-            }
-
-            //
             // Ask to shut down, in case tasks are still running
             //
             if (!Runner.AllTasksAreFinishedInForeground() && e.CloseReason == CloseReason.UserClosing)
@@ -234,6 +226,14 @@ namespace Scripty.Dashboard
                 // The close is cancelled in both cases. On Yes the shutdown worker ends the app
                 // later by itself; on No the window stays open.
                 e.Cancel = true;
+            }
+
+            //
+            // Just for safety reasons when there could be an indirect close; only when the app closes
+            //
+            if (Model.InstanceIsInDesignerMode == true && !e.Cancel)
+            {
+                Data.CleanUpInstanceDesignerModeList("data.core.db");
             }
         }
 

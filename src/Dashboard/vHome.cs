@@ -306,6 +306,11 @@ namespace Scripty.Dashboard
 			backgroundWorkerHandleAppShutDown.DoWork += new DoWorkEventHandler(backgroundWorkerHandleAppShutDown_DoWork);
 			backgroundWorkerUpdateGlobalIndicator.DoWork +=
 				new DoWorkEventHandler(backgroundWorkerUpdateGlobalIndicator_DoWork);
+			// Tasks that another process runs in the background start the indicator too
+			Runner.GlobalRunningTasks.CollectionChanged += (sender, e) =>
+			{
+				if (Runner.GlobalRunningTasks.Count > 0 && !backgroundWorkerUpdateGlobalIndicator.IsBusy) backgroundWorkerUpdateGlobalIndicator.RunWorkerAsync();
+			};
 		}
 
 		/// <summary>

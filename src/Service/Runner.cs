@@ -282,8 +282,9 @@ namespace Scripty.Service
             if (!TaskIsAlreadyInCollection)
             {
                 // Account title and key are read with separate lookups, and both assume the
-                // account exists and is active.
-                Collection.Add(new Runner
+                // account exists and is active. The list is replaced, not changed, so the task
+                // starter can go on enumerating the one it holds.
+                Collection = new List<Runner>(Collection) { new Runner
                 {
                     AppPid = CurrentAppPid,
                     AccountUuid = AccountUuid,
@@ -310,7 +311,7 @@ namespace Scripty.Service
                     TaskIsDone = false,
                     TaskIsDead = false,
                     TaskParameters = new List<Script.Parameters>()
-                });
+                } };
 
                 // Add default stream information entry
                 Stream.AddContent(null, Task.Uuid, Stream.LinkType.Information, Model.DefaultAppDirectories(Model.AppDirectories.Work));

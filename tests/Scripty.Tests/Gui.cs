@@ -57,7 +57,7 @@ namespace Scripty.Tests
 
         private static void AnswerMessageBoxes()
         {
-            foreach (Form Box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+            foreach (Form Box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.DialogResult == DialogResult.None).ToList())
             {
                 lock (Messages) Messages.Add(Box.Text + ": " + Box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(Box));
                 Box.DialogResult = Answer;
