@@ -150,18 +150,15 @@ namespace Scripty.Tests
             Assert.True(Gui.Until(() => Runner.IsTaskRunningInForeground(Task)));
             Gui.Messages.Clear();
             Gui.Answer = DialogResult.No;
-            try
-            {
-                Window.Close();
-                Gui.Until(() => Gui.Messages.Count > 0);
-            }
+            var Closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+            try { Gui.Call(Window, "event_vHome_FormClosing", Window, Closing); }
             finally
             {
                 Gui.Answer = DialogResult.Yes;
                 Runner.GetTaskThreadCancellationToken(Task)?.Cancel();
             }
             Assert.Single(Gui.Messages);
-            Assert.False(Window.IsDisposed);
+            Assert.True(Closing.Cancel);
             Assert.Equal(1, DesignerRows());
             Assert.True(Gui.Until(() => !Runner.IsTaskRunning(Task)));
         }
