@@ -121,7 +121,7 @@ namespace Scripty.Dashboard
             // Another default account (chosen in the accounts view) gets its tasks loaded anew
             if (loadedAccountUuid != Model.Accounts.DefaultUuid())
             {
-                UpdateLayoutForNewAccount();
+                UpdateLayoutForAccount();
             }
             else
             {
@@ -160,7 +160,16 @@ namespace Scripty.Dashboard
             Layout_vTasks_frame();
             Layout_vTasks_background();
             SelectionPanel(false, null, null, Model.AppAction.None);
-            UpdateLayoutForNewAccount(true);
+            UpdateLayoutForAccount(true);
+        }
+
+        /// <summary>
+        /// Loads the default account's tasks; an account without tasks opens the new task form at once
+        /// </summary>
+        private void UpdateLayoutForAccount(bool Initial = false)
+        {
+            UpdateLayoutForNewAccount(Initial);
+            CreateNewTaskCG(Model.Accounts.DefaultUuid() != null && loadTasksForAccountItemsList.Count == 0, false);
         }
 
         private void event_vTasks_Resize(object sender, EventArgs e)
@@ -377,16 +386,6 @@ namespace Scripty.Dashboard
                 WebOutput().ExecuteScriptAsync(Web.AddTask(task.Uuid, WebText_task));
             }
             inlay.Height = Math.Max(top, 1);
-
-            // An account without tasks opens the new task form at once
-            if (AccountUuid != null && loadTasksForAccountItemsList.Count == 0)
-            {
-                CreateNewTaskCG(true, false);
-            }
-            else if (Initial)
-            {
-                CreateNewTaskCG(false);
-            }
             UpdateTaskItemsList();
             if (!KeepSelection)
             {

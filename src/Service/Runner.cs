@@ -333,8 +333,8 @@ namespace Scripty.Service
                 foreach (Model.Accounts.Tasks TasksRow in Model.Accounts.Children(AccountsRow.Uuid, Model.StatusSelection.Active))
                 {
                     // No duplicate check is done here, so calling this twice adds every task
-                    // again.
-                    Collection.Add(new Runner
+                    // again. The list is replaced, not changed, as the timer reads it meanwhile.
+                    Collection = new List<Runner>(Collection) { new Runner
                     {
                         AppPid = CurrentAppPid,
                         AccountUuid = AccountsRow.Uuid,
@@ -361,7 +361,7 @@ namespace Scripty.Service
                         TaskIsDone = false,
                         TaskIsDead = false,
                         TaskParameters = new List<Script.Parameters>()
-                    });
+                    } };
                     TaskIndex++;
 
                     // Add default stream information entry
