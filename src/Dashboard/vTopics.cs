@@ -2,9 +2,8 @@ using Scripty.Service;
 
 namespace Scripty.Dashboard
 {
-    public class vTopics : Form
+    public class vTopics : vFrameView
     {
-        private static readonly string Form_title = "Topics - Where to go from here...";
         private static readonly string[] JumpTitle = { "Accounts", "Tasks", "Trails", "Keys", "Settings" };
         private static readonly string TodayInfo = "Today: <foreground> successful runs in the app, <background> in the background, <foregroundErrors> with errors in the app, <backgroundErrors> in the background";
         private static readonly string ShortcutsTitle = "Shortcuts";
@@ -16,21 +15,11 @@ namespace Scripty.Dashboard
         private static readonly string MessageBox_shortcutTaskNotActive = "The task of this shortcut is not active";
         private readonly List<string> shortcutTaskUuids = new List<string>();
 
-        private vHome parentForm;
-
-        private const int frameTop = 113;
-
-        public vTopics(vHome Parent)
+        public vTopics(vHome Parent) : base(Parent, "Topics - Where to go from here...")
         {
-            SuspendLayout();
-            Style.Colors();
-
-            Layout_vTopics_Control_Form();
-
-            this.parentForm = Parent;
         }
 
-        public void OpenViewEvent()
+        public override void OpenViewEvent()
         {
             Controls.Find("lab_vTopics_today", true)[0].Text = TodayInfo
                 .Replace("<foreground>", Trail.GetTrailsTodayInForegroundCount().ToString())
@@ -176,90 +165,15 @@ namespace Scripty.Dashboard
             LoadShortcuts();
         }
 
-        public void VisibleViewEvent()
-        {
-            parentForm.OpenSwitchLoadCurtain = true;
-        }
-
-        public void CloseViewEvent()
-        {
-            // Runs before the first open too, when Topics is the current view at start
-            parentForm.FocusCatcher();
-        }
-
-        private void event_vTopics_Load(object sender, EventArgs e)
-        {
-            Layout_vTopics_header();
-            Layout_vTopics_frame();
-            Layout_vTopics_background();
-        }
-
-        private void Layout_vTopics_Control_Form()
-        {
-            AutoScaleMode = AutoScaleMode.Dpi;
-            BackColor = ColorTranslator.FromHtml(Style.mainColor);
-            ClientSize = new Size(1404, 850);
-            Font = new Font("Segoe UI", 9F, FontStyle.Regular, GraphicsUnit.Point);
-            FormBorderStyle = FormBorderStyle.None;
-            Margin = new Padding(0);
-            Name = "vTopics";
-            Text = "vTopics";
-            Load += new EventHandler(event_vTopics_Load);
-            DoubleBuffered = true;
-            ResumeLayout(false);
-        }
-
-        private void Layout_vTopics_background()
-        {
-            Controls.Add(new ScriptyRoundCornerPanel()
-            {
-                Left                = 0,
-                Top                 = frameTop,
-                CornerRadius        = 15,
-                Width               = Width,
-                Height              = Height + 15,
-                Anchor              = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom | AnchorStyles.Top,
-                RoundPanelBackColor = ColorTranslator.FromHtml(Style.mainSecondColor),
-                Name                = "pnl_vTopics_background"
-            });
-        }
-
         /// <summary>
         /// The ways to the other views, today's counts and the shortcuts
         /// </summary>
-        private void Layout_vTopics_frame()
+        protected override void Layout_content(Panel frame)
         {
-            Panel frame = new Panel()
+            List<ScriptyButton> jumps = Layout_bar(frame, JumpTitle, "btn_vTopics_jump", Style.mainHighlightColor, event_jumpToView_Click);
+            for (int i = 0; i < jumps.Count; i++)
             {
-                Left = Width / 2 - 540,
-                Top = frameTop,
-                Size = new Size(1080, Height - frameTop - 25),
-                Anchor = AnchorStyles.Top | AnchorStyles.Bottom,
-                BackColor = ColorTranslator.FromHtml(Style.mainSecondColor),
-                Name = "pnl_vTopics_frame"
-            };
-            int accumulator = 36;
-            for (int i = 0; i < JumpTitle.Length; i++)
-            {
-                ScriptyButton jump = new ScriptyButton
-                {
-                    BackColor = ColorTranslator.FromHtml(Style.mainSecondColor),
-                    ForeColor = ColorTranslator.FromHtml(Style.mainHighlightColor),
-                    FlatAppearance = { MouseOverBackColor = ColorTranslator.FromHtml(Style.mainThirdColor), MouseDownBackColor = ColorTranslator.FromHtml(Style.mainSecondColor), BorderSize = 0 },
-                    FlatStyle = FlatStyle.Flat,
-                    AutoSize = true,
-                    Height = 42,
-                    Top = 9,
-                    Left = accumulator,
-                    EP_View = (Views.vType)(i + 1),
-                    Text = JumpTitle[i],
-                    Font = new Font("Segoe UI", 20, FontStyle.Regular, GraphicsUnit.Pixel),
-                    Padding = new Padding(8, 0, 8, 0),
-                    Name = "btn_vTopics_jump"
-                };
-                jump.Click += new EventHandler(event_jumpToView_Click);
-                frame.Controls.Add(jump);
-                accumulator += jump.Width + 10;
+                jumps[i].EP_View = (Views.vType)(i + 1);
             }
             Font font = new Font("Segoe UI", 18F, FontStyle.Regular, GraphicsUnit.Pixel);
             frame.Controls.Add(new Label() { Left = 44, Top = 70, Size = new Size(1000, 30), Font = font, ForeColor = ColorTranslator.FromHtml(Style.mainTextThirdColor), Name = "lab_vTopics_today" });
@@ -278,24 +192,6 @@ namespace Scripty.Dashboard
             });
             frame.Controls.Add(ShortcutButton(vHome.SvgAddNewShortcut, ToolTipText_addShortcut, event_addShortcut_Click, 1000, 168, "btn_vTopics_addShortcut"));
             frame.Controls.Add(new Panel() { Left = 44, Top = 230, Size = new Size(1000, frame.Height - 230 - 25), Anchor = AnchorStyles.Top | AnchorStyles.Bottom, AutoScroll = true, Name = "pnl_vTopics_shortcuts" });
-            Controls.Add(frame);
-        }
-
-        private void Layout_vTopics_header()
-        {
-            Controls.Add(new Label()
-            {
-                Top                 = 15,
-                Left                = 35,
-                Height              = 52,
-                Width               = 1334,
-                Anchor              = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top,
-                Font                = new Font("Segoe UI", 36F, FontStyle.Regular, GraphicsUnit.Pixel),
-                ForeColor           = ColorTranslator.FromHtml(Style.mainTextColor),
-                BackColor           = ColorTranslator.FromHtml(Style.mainColor),
-                AutoEllipsis        = true,
-                Text                = Form_title
-            });
         }
     }
 }
