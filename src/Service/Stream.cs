@@ -172,8 +172,8 @@ namespace Scripty.Service
                 LocalStream.StreamLinks.Add(StreamHeader);
             }
             
-            /// Add stream to list
-            Streams.Add(LocalStream);
+            /// Add stream to list; replaced, not changed, as other threads read it meanwhile
+            Streams = new List<Stream>(Streams) { LocalStream };
 
             // This always returns true; file read errors are not caught here.
             return true;
@@ -406,7 +406,7 @@ namespace Scripty.Service
                 {
                     // Only the in-memory object is removed; the storage file stays, so the next
                     // AddContent reloads its tail.
-                    Streams.Remove(Streams[i]);
+                    Streams = Streams.Where((Existing, Index) => Index != i).ToList();
                     logger.Info("Clear stream in object was successful");
                     return true;
                 }

@@ -11,13 +11,8 @@ namespace Scripty.Tests
     static class Gui
     {
         private static vHome window;
-        /// <summary>
-        /// Message boxes are answered on their own thread, whichever thread shows them
-        /// </summary>
-        private static readonly System.Threading.Timer Answering = new System.Threading.Timer(state => AnswerMessageBoxes(), null, 50, 50);
         public static readonly List<string> Messages = new List<string>();
         public static DialogResult Answer = DialogResult.Yes;
-        private static readonly HashSet<Form> Answered = new HashSet<Form>();
 
         public static vHome Window
         {
@@ -28,6 +23,9 @@ namespace Scripty.Tests
                     Given.App();
                     window = new vHome();
                     window.Show();
+                    var Answering = new System.Windows.Forms.Timer { Interval = 50 };
+                    Answering.Tick += (sender, e) => AnswerMessageBoxes();
+                    Answering.Start();
                     Pump(800);
                 }
                 return window;
@@ -59,18 +57,10 @@ namespace Scripty.Tests
 
         private static void AnswerMessageBoxes()
         {
-            Form[] Boxes;
-            try { Boxes = Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.IsHandleCreated && f.DialogResult == DialogResult.None && !Answered.Contains(f)).ToArray(); }
-            catch (InvalidOperationException) { return; }
-            foreach (Form Box in Boxes)
+            foreach (Form Box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.DialogResult == DialogResult.None).ToList())
             {
-                Answered.Add(Box);
-                DialogResult Result = Answer;
-                Box.BeginInvoke(new Action(() =>
-                {
-                    lock (Messages) Messages.Add(Box.Text + ": " + Box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(Box));
-                    Box.DialogResult = Result;
-                }));
+                lock (Messages) Messages.Add(Box.Text + ": " + Box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(Box));
+                Box.DialogResult = Answer;
             }
         }
 
