@@ -30,7 +30,7 @@ namespace Scripty.Tests
         }
 
         [Fact]
-        public void FilterButtonsShowCountsAndFilterTheList()
+        public void FilterButtonsShowCountsAndFilterTheList() => Gui.Run(() =>
         {
             string Active = Model.Accounts.Add("Filtered active"), Inactive = Model.Accounts.Add("Filtered inactive");
             Model.Accounts.Disable(Inactive);
@@ -45,10 +45,10 @@ namespace Scripty.Tests
             Assert.Equal(Model.Accounts.All(Model.StatusSelection.Active).Count + Model.Accounts.All(Model.StatusSelection.Inactive).Count, List.Items.Count);
             Filters[0].PerformClick();
             Assert.DoesNotContain(List.Items.Cast<ListViewItem>(), i => i.Text == Inactive);
-        }
+        });
 
         [Fact]
-        public void CreateRefusesAnEmptyTitleAndKeepsTheLicenceLimit()
+        public void CreateRefusesAnEmptyTitleAndKeepsTheLicenceLimit() => Gui.Run(() =>
         {
             int Before = Model.Accounts.All().Count;
             Create("", true);
@@ -63,10 +63,10 @@ namespace Scripty.Tests
             finally { License.SetLicense(License.LicenseType.Executive); }
             Assert.Equal(Before + 1, Model.Accounts.All().Count);
             Assert.Contains("(" + Used + "/" + Used + ")", Gui.Messages.Last());
-        }
+        });
 
         [Fact]
-        public void EditStoresTitleAndSortingOnSaveOnly()
+        public void EditStoresTitleAndSortingOnSaveOnly() => Gui.Run(() =>
         {
             string Account = Model.Accounts.Add("Before edit");
             Select(Account);
@@ -82,10 +82,10 @@ namespace Scripty.Tests
             Gui.Call(View, "event_selectionPanelCreate_Click", null, EventArgs.Empty);
             Assert.Equal("After edit", Model.Accounts.ByUuid(Account).Title);
             Assert.Equal(Model.propertiesValue_ranking, Model.Accounts.ByUuid(Account).ChildSorting);
-        }
+        });
 
         [Fact]
-        public void DeactivateReactivateAndDeleteOnlyInactive()
+        public void DeactivateReactivateAndDeleteOnlyInactive() => Gui.Run(() =>
         {
             string Account = Model.Accounts.Add("Status changes");
             Select(Account);
@@ -106,10 +106,10 @@ namespace Scripty.Tests
             Select(Account);
             Gui.Call(View, "event_deleteAccount_Click", null, EventArgs.Empty);
             Assert.True(Gui.Until(() => Model.Accounts.Exists(Account, Model.StatusSelection.Deleted)));
-        }
+        });
 
         [Fact]
-        public void ExportThenImportBringsTheAccountBack()
+        public void ExportThenImportBringsTheAccountBack() => Gui.Run(() =>
         {
             string Folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(Folder);
@@ -126,10 +126,10 @@ namespace Scripty.Tests
             Model.Accounts Imported = Model.Accounts.All().Last();
             Assert.Equal("Exported account", Imported.Title);
             Assert.Equal("Write-Host 'exported'", File.ReadAllText(Model.Accounts.Children(Imported.Uuid).Single().Path));
-        }
+        });
 
         [Fact]
-        public void DoubleClickOpensTheAccountsTasks()
+        public void DoubleClickOpensTheAccountsTasks() => Gui.Run(() =>
         {
             string Account = Model.Accounts.Add("Opened account");
             Select(Account);
@@ -137,10 +137,10 @@ namespace Scripty.Tests
             Gui.Pump(400);
             Assert.Equal(Account, Model.Accounts.DefaultUuid());
             Assert.Equal(Views.vType.Tasks, Views.CurrentView);
-        }
+        });
 
         [Fact]
-        public void ChangesAreRefusedOutsideDesignerModeAndTrailedInside()
+        public void ChangesAreRefusedOutsideDesignerModeAndTrailedInside() => Gui.Run(() =>
         {
             long Trails = Given.ConfigTrails();
             Create("Trailed account", false);
@@ -152,6 +152,6 @@ namespace Scripty.Tests
             finally { Model.InstanceIsInDesignerMode = true; }
             Assert.Equal(Before, Model.Accounts.All().Count);
             Assert.Contains("designer mode", Gui.Messages.Last());
-        }
+        });
     }
 }

@@ -1,18 +1,43 @@
+using System.Collections.Concurrent;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Scripty.Dashboard;
 
 namespace Scripty.Tests
 {
     /// <summary>
-    /// The main window as the program builds it, kept open for the view tests, and a hand that
-    /// answers the message boxes a view shows and keeps their texts
+    /// The main window as the program builds it, kept open for the view tests on one thread of its own,
+    /// and a hand that answers the message boxes a view shows and keeps their texts
     /// </summary>
     static class Gui
     {
         private static vHome window;
         public static readonly List<string> Messages = new List<string>();
         public static DialogResult Answer = DialogResult.Yes;
+        private static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+        private static readonly Thread UiThread = new Thread(() =>
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            foreach (Action Next in Work.GetConsumingEnumerable()) Next();
+        }) { IsBackground = true };
+
+        static Gui() => UiThread.Start();
+
+        /// <summary>
+        /// Runs a test's steps on the window's thread, since xunit moves a test between threads
+        /// </summary>
+        public static void Run(Action Steps)
+        {
+            if (Thread.CurrentThread == UiThread) { Steps(); return; }
+            Exception Fault = null;
+            using (var Done = new ManualResetEventSlim())
+            {
+                Work.Add(() => { try { Steps(); } catch (Exception e) { Fault = e; } finally { Done.Set(); } });
+                Done.Wait();
+            }
+            if (Fault != null) ExceptionDispatchInfo.Capture(Fault).Throw();
+        }
 
         public static vHome Window
         {
@@ -81,10 +106,10 @@ namespace Scripty.Tests
 
         public static KeyEventArgs Key(System.Windows.Forms.Keys Key) => new KeyEventArgs(Key);
 
-        public static void Open(Views.vType View)
+        public static void Open(Views.vType View) => Run(() =>
         {
             ((Button)Window.Controls.Find("btn_vHome_v" + View, true)[0]).PerformClick();
             Pump(400);
-        }
+        });
     }
 }

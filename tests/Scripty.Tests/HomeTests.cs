@@ -6,7 +6,7 @@ namespace Scripty.Tests
     public class Home
     {
         [Fact]
-        public void MenuShowsEachViewAndLiftsTheCurtain()
+        public void MenuShowsEachViewAndLiftsTheCurtain() => Gui.Run(() =>
         {
             vHome Window = Gui.Window;
             Control Frame = Window.Controls.Find("pnl_vHome_mainFrame", true)[0];
@@ -22,6 +22,6 @@ namespace Scripty.Tests
                 Assert.Equal(0, Frame.Controls.GetChildIndex(Views[(int)View]));
                 Assert.False(Curtain.Visible);
             }
-        }
+        });
     }
 }

@@ -26,7 +26,7 @@ namespace Scripty.Tests
         static ListViewItem Row(string KeyUuid) => List.Items.Cast<ListViewItem>().SingleOrDefault(i => i.Text == KeyUuid);
 
         [Fact]
-        public void ListShowsNameLastChangeAndStatusAndFilters()
+        public void ListShowsNameLastChangeAndStatusAndFilters() => Gui.Run(() =>
         {
             string Active = Keys.Add("Listed active"), Inactive = Keys.Add("Listed inactive");
             Keys.RememberPassword(Active, "pw");
@@ -43,10 +43,10 @@ namespace Scripty.Tests
             Filters[2].PerformClick();
             Gui.Call(View, "event_selectKeyListItem_KeyDown", List, new KeyEventArgs(Key.A | Key.Control));
             Assert.Equal(List.Items.Count, List.SelectedItems.Count);
-        }
+        });
 
         [Fact]
-        public void CreateStoresNameAndPasswordAndRefusesAnEmptyName()
+        public void CreateStoresNameAndPasswordAndRefusesAnEmptyName() => Gui.Run(() =>
         {
             int Before = Keys.All().Count;
             Gui.Find<TextBox>(View, "txt_vKeys_createKey_nameInput").Text = "";
@@ -59,10 +59,10 @@ namespace Scripty.Tests
             Keys Created = Keys.All().Single(k => k.Name == "Created key");
             Assert.Equal(Before + 1, Keys.All().Count);
             Assert.Equal("secret", Keys.Password(Created.Uuid));
-        }
+        });
 
         [Fact]
-        public void EditSavesNameAndPasswordAndCancelKeepsThem()
+        public void EditSavesNameAndPasswordAndCancelKeepsThem() => Gui.Run(() =>
         {
             string Key = Keys.Add("Before edit");
             Keys.RememberPassword(Key, "old");
@@ -78,10 +78,10 @@ namespace Scripty.Tests
             Gui.Call(View, "event_selectionPanelCreate_Click", null, EventArgs.Empty);
             Assert.Equal("After edit", Keys.ByUuid(Key).Name);
             Assert.Equal("new", Keys.Password(Key));
-        }
+        });
 
         [Fact]
-        public void EditingAnInactiveKeyWithoutRenameWritesNoRenameTrail()
+        public void EditingAnInactiveKeyWithoutRenameWritesNoRenameTrail() => Gui.Run(() =>
         {
             string Key = Keys.Add("Inactive edit");
             Keys.RememberPassword(Key, "pw");
@@ -91,10 +91,10 @@ namespace Scripty.Tests
             long Trails = Given.ConfigTrails();
             Gui.Call(View, "event_selectionPanelCreate_Click", null, EventArgs.Empty);
             Assert.Equal(Trails, Given.ConfigTrails());
-        }
+        });
 
         [Fact]
-        public void DeactivateSkipsKeysOfRunningTasksByName()
+        public void DeactivateSkipsKeysOfRunningTasksByName() => Gui.Run(() =>
         {
             string Task = Given.Task("Powershell", "", out string Account);
             Given.Key(Task, Account, "Busy key", "pw");
@@ -123,10 +123,10 @@ namespace Scripty.Tests
             Select(Key);
             Gui.Call(View, "event_deleteKey_Click", null, EventArgs.Empty);
             Assert.True(Keys.Exists(Key, Model.StatusSelection.Deleted));
-        }
+        });
 
         [Fact]
-        public void ChangesAreRefusedOutsideDesignerModeAndTrailedInside()
+        public void ChangesAreRefusedOutsideDesignerModeAndTrailedInside() => Gui.Run(() =>
         {
             string Key = Keys.Add("Designer key");
             Select(Key);
@@ -139,7 +139,7 @@ namespace Scripty.Tests
             finally { Model.InstanceIsInDesignerMode = true; }
             Assert.True(Keys.Exists(Key, Model.StatusSelection.Inactive));
             Assert.Contains("designer mode", Gui.Messages.Last());
-        }
+        });
     }
 
     public class SettingsView
@@ -163,14 +163,14 @@ namespace Scripty.Tests
         }
 
         [Fact]
-        public void ListsAllSettingsWithTheirStoredValues()
+        public void ListsAllSettingsWithTheirStoredValues() => Gui.Run(() =>
         {
             Assert.Equal(15, Boxes.Length);
             Assert.All(Boxes, b => Assert.EndsWith(": " + Settings.Edit(b.EP_SettingsKey), b.Text));
-        }
+        });
 
         [Fact]
-        public void EditStoresAcceptedValuesOnly()
+        public void EditStoresAcceptedValuesOnly() => Gui.Run(() =>
         {
             long Trails = Given.ConfigTrails();
             Type("maxVisibleStreamLinks", "abc");
@@ -183,14 +183,14 @@ namespace Scripty.Tests
             Assert.Equal("150", Settings.Edit("maxVisibleStreamLinks"));
             Assert.Equal(Trails + 1, Given.ConfigTrails());
             Assert.EndsWith(": 150", Boxes.Single(b => b.EP_SettingsKey == "maxVisibleStreamLinks").Text);
-        }
+        });
 
         [Fact]
-        public void ResetStoresEveryDefault()
+        public void ResetStoresEveryDefault() => Gui.Run(() =>
         {
             Settings.Edit("guiUpdateConsole", "77");
             Gui.Call(View, "event_resetSettings_Click", null, EventArgs.Empty);
             Assert.All(Settings.Collection, s => Assert.Equal(s[3], Settings.Edit(s[0])));
-        }
+        });
     }
 }

@@ -41,7 +41,7 @@ namespace Scripty.Tests
         static void Smart(string Handler) => Gui.Call(View, Handler, new ScriptyButton(), EventArgs.Empty);
 
         [Fact]
-        public void CreateAddsACardWithTheDefaultScriptAndRefusesAnEmptyTitle()
+        public void CreateAddsACardWithTheDefaultScriptAndRefusesAnEmptyTitle() => Gui.Run(() =>
         {
             Gui.Call(View, "event_newTask_Click", null, EventArgs.Empty);
             Gui.Find<ComboBox>(View, "cmb_vTasks_createTask_typeInput").SelectedItem = "C#";
@@ -56,10 +56,10 @@ namespace Scripty.Tests
             Assert.Equal("C#", Created.Type);
             Assert.Contains("Console.WriteLine", File.ReadAllText(Created.Path));
             Assert.Single(View.Controls.Find("pnl_vTask_body-" + Created.Uuid, true));
-        }
+        });
 
         [Fact]
-        public void RunShowsOutputWithTheEditedVariableAndTheKey()
+        public void RunShowsOutputWithTheEditedVariableAndTheKey() => Gui.Run(() =>
         {
             string TaskUuid = Task("param($name, $secret)\nWrite-Host \"Hello $name $secret\"");
             Given.Variable(TaskUuid, Account, "name", "World");
@@ -68,16 +68,17 @@ namespace Scripty.Tests
             Gui.Find<TextBox>(View, "txb_task_parameter_value-" + TaskUuid).Text = "Ada";
             Assert.Equal("Ada", Model.Accounts.Tasks.Parameters.Value(Model.Accounts.Tasks.Children(TaskUuid).First(p => p.Key == "name").Uuid));
 
+            Assert.True(Gui.Until(() => !vHome.backgroundWorkerUpdateGlobalIndicator.IsBusy));
             Run(TaskUuid);
             Assert.True(vHome.backgroundWorkerUpdateGlobalIndicator.IsBusy);
             Assert.True(Gui.Until(() => Console.Scripts.Any(s => s.Contains("Hello Ada p4ss"))));
             Assert.Equal(1, Model.Accounts.Tasks.RunCount(TaskUuid));
             Assert.Equal((int)Runner.FinishState.Successful, Given.LastTrail(TaskUuid).FinishState);
             Assert.True(Gui.Until(() => View.Controls.Find("lab_run_count-" + TaskUuid, true)[0].Text != "Runs: 0"));
-        }
+        });
 
         [Fact]
-        public void RunAllStartsEveryTaskAndFollowUpsAfterSuccess()
+        public void RunAllStartsEveryTaskAndFollowUpsAfterSuccess() => Gui.Run(() =>
         {
             string First = Task("Write-Host 'first'"), Failing = Task("Write-Error 'no'");
             string FollowUp = Model.Accounts.Tasks.AddCSharp("Follow-up", Model.Accounts.Add("Follow-ups"));
@@ -92,10 +93,10 @@ namespace Scripty.Tests
             Assert.Equal((int)Runner.FinishState.Successful, Given.LastTrail(First).FinishState);
             Assert.Equal((int)Runner.FinishState.ErrorInRuntime, Given.LastTrail(Failing).FinishState);
             Assert.Null(Given.LastTrail(NotRun));
-        }
+        });
 
         [Fact]
-        public void KillStopsARunningTask()
+        public void KillStopsARunningTask() => Gui.Run(() =>
         {
             string TaskUuid = Task("Start-Sleep -Seconds 60");
             Gui.Call(View, "event_taskRun_Click", View.Controls.Find("btn_task_start-" + TaskUuid, true)[0], EventArgs.Empty);
@@ -103,10 +104,10 @@ namespace Scripty.Tests
             Gui.Call(View, "event_taskKill_Click", new ScriptyButton() { EP_TaskUuid = TaskUuid }, EventArgs.Empty);
             Assert.True(Gui.Until(() => Given.LastTrail(TaskUuid)?.End != null));
             Assert.Equal((int)Runner.FinishState.ManuallyCanceled, Given.LastTrail(TaskUuid).FinishState);
-        }
+        });
 
         [Fact]
-        public void InfoShowsTheTaskAndCleanClearsItsOutput()
+        public void InfoShowsTheTaskAndCleanClearsItsOutput() => Gui.Run(() =>
         {
             string TaskUuid = Task("Write-Host 'to be cleaned'");
             Run(TaskUuid);
@@ -115,10 +116,10 @@ namespace Scripty.Tests
             Smart("event_taskClean_Click");
             Assert.DoesNotContain("to be cleaned", Given.StreamFile(TaskUuid));
             Assert.Contains(Console.Scripts, s => s.Contains("The output of this task has been cleaned"));
-        }
+        });
 
         [Fact]
-        public void EditSavesTitleAndDescriptionAndCancelKeepsThem()
+        public void EditSavesTitleAndDescriptionAndCancelKeepsThem() => Gui.Run(() =>
         {
             string TaskUuid = Task("");
             Smart("event_taskEditTitleAndDescription_Click");
@@ -132,10 +133,10 @@ namespace Scripty.Tests
             Gui.Call(View, "event_selectionPanelCreate_Click", null, EventArgs.Empty);
             Assert.Equal("Saved title", Model.Accounts.Tasks.ByUuid(TaskUuid).Title);
             Assert.Equal("Line one<br>line two", Model.Accounts.Tasks.ByUuid(TaskUuid).Description);
-        }
+        });
 
         [Fact]
-        public void OpenHandsTheScriptToTheDefaultEditor()
+        public void OpenHandsTheScriptToTheDefaultEditor() => Gui.Run(() =>
         {
             string TaskUuid = Task("");
             string Opened = Path.GetTempFileName(), Editor = Path.GetTempFileName() + ".sh";
@@ -146,10 +147,10 @@ namespace Scripty.Tests
             try { Smart("event_taskOpen_Click"); }
             finally { Settings.Edit("defaultEditor", Before); }
             Assert.True(Gui.Until(() => File.ReadAllText(Opened).Trim() == Model.Accounts.Tasks.ByUuid(TaskUuid).Path));
-        }
+        });
 
         [Fact]
-        public void ReorderMovesATaskOnePlace()
+        public void ReorderMovesATaskOnePlace() => Gui.Run(() =>
         {
             string First = Task(""), Second = Task("");
             Smart("event_activateSortTaskMode_Click");
@@ -158,10 +159,10 @@ namespace Scripty.Tests
             Assert.Equal(new[] { Second, First }, Model.Accounts.Children(Account, Model.StatusSelection.Active, Model.SortingType.Ranking).Select(t => t.Uuid));
             Gui.Call(View, "event_sortTaskOneLevelDown_Click", View.Controls.Find("pnl_task_sortDown-" + First, true)[0], EventArgs.Empty);
             Assert.Equal(new[] { "1", "2" }, Model.Accounts.Children(Account, Model.StatusSelection.Active, Model.SortingType.Ranking).Select(t => t.Rank));
-        }
+        });
 
         [Fact]
-        public void CloneCopiesScriptAndParametersAndDeleteRemovesTheTask()
+        public void CloneCopiesScriptAndParametersAndDeleteRemovesTheTask() => Gui.Run(() =>
         {
             string TaskUuid = Task("Write-Host 'cloned'");
             Given.Variable(TaskUuid, Account, "name", "x");
@@ -174,10 +175,10 @@ namespace Scripty.Tests
             Gui.Call(View, "event_taskDelete_Click", new ScriptyButton() { EP_TaskUuid = Clone.Uuid }, EventArgs.Empty);
             Assert.True(Model.Accounts.Tasks.Exists(Clone.Uuid, Model.StatusSelection.Deleted));
             Assert.Empty(View.Controls.Find("pnl_vTask_body-" + Clone.Uuid, true));
-        }
+        });
 
         [Fact]
-        public void LibraryCopiesTasksOfOtherAccounts()
+        public void LibraryCopiesTasksOfOtherAccounts() => Gui.Run(() =>
         {
             string Other = Model.Accounts.Add("Library");
             string Source = Model.Accounts.Tasks.AddPowerShell("From the library", Other);
@@ -186,10 +187,10 @@ namespace Scripty.Tests
             foreach (ListViewItem Item in Library.Items) Item.Selected = Item.SubItems[1].Text == Source;
             Gui.Call(View, "event_selectionPanelCreate_Click", null, EventArgs.Empty);
             Assert.Equal("From the library", Model.Accounts.Children(Account).Single().Title);
-        }
+        });
 
         [Fact]
-        public void ParametersAreAddedAndRemoved()
+        public void ParametersAreAddedAndRemoved() => Gui.Run(() =>
         {
             string TaskUuid = Task(""), Linked = Task("");
             Gui.Call(View, "SelectTaskByUuid", TaskUuid);
@@ -213,10 +214,10 @@ namespace Scripty.Tests
                 Gui.Call(View, "event_parameterDelete_Click", new ScriptyButton() { EP_TaskUuid = TaskUuid, EP_AccountUuid = Account, EP_ParameterUuid = Parameter.Uuid }, EventArgs.Empty);
             }
             Assert.Empty(Model.Accounts.Tasks.Children(TaskUuid));
-        }
+        });
 
         [Fact]
-        public void SmartButtonsCountPressesAndMoveUp()
+        public void SmartButtonsCountPressesAndMoveUp() => Gui.Run(() =>
         {
             Task("");
             int Before = Model.Accounts.SmartButtonsPressCount()[9];
@@ -228,10 +229,10 @@ namespace Scripty.Tests
             Assert.Equal(Before + 3, Model.Accounts.SmartButtonsPressCount()[9]);
             Assert.True(Model.Accounts.SmartButtonsPositions()[9] < 5);
             Assert.NotNull(Gui.Find<Panel>(View, "pnl_vTasks_tasks_smartButtons").Controls.Cast<Control>().SingleOrDefault(c => c.Left == 20 + Model.Accounts.SmartButtonsPositions()[9] * 52 && ((Button)c).BackgroundImage == vHome.SvgAddKeys));
-        }
+        });
 
         [Fact]
-        public void ChangesAreRefusedOutsideDesignerModeOrWhileRunningAndTrailed()
+        public void ChangesAreRefusedOutsideDesignerModeOrWhileRunningAndTrailed() => Gui.Run(() =>
         {
             long Trails = Given.ConfigTrails();
             string TaskUuid = Task("Start-Sleep -Seconds 60");
@@ -250,6 +251,6 @@ namespace Scripty.Tests
             Assert.True(Model.Accounts.Tasks.Exists(TaskUuid));
             Assert.Contains("running", Gui.Messages.Last());
             Assert.True(Gui.Until(() => !Runner.IsTaskRunning(TaskUuid)));
-        }
+        });
     }
 }

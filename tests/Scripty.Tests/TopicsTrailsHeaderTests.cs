@@ -9,7 +9,7 @@ namespace Scripty.Tests
         static Microsoft.Web.WebView2.WinForms.WebView2 Console => Gui.Find<Microsoft.Web.WebView2.WinForms.WebView2>(Views.viewTrails, "web_vTrails_output");
 
         [Fact]
-        public void FiltersShowTheirRunsAndOpeningAgainShowsNewRuns()
+        public void FiltersShowTheirRunsAndOpeningAgainShowsNewRuns() => Gui.Run(() =>
         {
             Gui.Open(Views.vType.Trails);
             Assert.Equal(Web.DOM(), Console.Page);
@@ -34,7 +34,7 @@ namespace Scripty.Tests
             Filters[3].PerformClick();
             Filters[0].PerformClick();
             Assert.Contains("ResultFound').style.display = 'block'", Console.Scripts.Last());
-        }
+        });
     }
 
     public class TopicsView
@@ -49,7 +49,7 @@ namespace Scripty.Tests
         }
 
         [Fact]
-        public void LinksLeadToEachViewAndTodaysCountsShow()
+        public void LinksLeadToEachViewAndTodaysCountsShow() => Gui.Run(() =>
         {
             foreach (ScriptyButton Jump in View.Controls.Find("btn_vTopics_jump", true).Cast<ScriptyButton>())
             {
@@ -60,10 +60,10 @@ namespace Scripty.Tests
             }
             Gui.Open(Views.vType.Topics);
             Assert.Contains(Trail.GetTrailsTodayInForegroundCount() + " successful runs in the app", Gui.Find<Label>(View, "lab_vTopics_today").Text);
-        }
+        });
 
         [Fact]
-        public void ShortcutsRunTheirActiveTaskAndShowInactiveOnes()
+        public void ShortcutsRunTheirActiveTaskAndShowInactiveOnes() => Gui.Run(() =>
         {
             string Task = Given.Task("Powershell", "Write-Host 'from a shortcut'", out string Account);
             Gui.Open(Views.vType.Topics);
@@ -93,7 +93,7 @@ namespace Scripty.Tests
             Gui.Find<Button>(View, "btn_vTopics_shortcutDelete-" + Shortcut.Uuid).PerformClick();
             Assert.True(Shortcuts.Exists(Shortcut.Uuid, Model.StatusSelection.Deleted));
             Assert.Empty(View.Controls.Find("btn_vTopics_shortcutRun-" + Shortcut.Uuid, true));
-        }
+        });
     }
 
     public class Header
@@ -101,7 +101,7 @@ namespace Scripty.Tests
         static string Info => Gui.Find<Button>(Gui.Window, "btn_vHome_headerControl_runningTasksInfo").Text;
 
         [Fact]
-        public void IndicatorFollowsForegroundAndOtherProcessesBackgroundRuns()
+        public void IndicatorFollowsForegroundAndOtherProcessesBackgroundRuns() => Gui.Run(() =>
         {
             string Foreground = Given.Task("Powershell", "Start-Sleep -Seconds 60", out string Account);
             string Background = Model.Accounts.Tasks.AddPowerShell("Background", Account);
@@ -124,7 +124,7 @@ namespace Scripty.Tests
             Runner.GetTaskThreadCancellationToken(Foreground)?.Cancel();
             Data.UpdateTaskState(Background, 0);
             Assert.True(Gui.Until(() => Info.StartsWith("0 Tasks are running")), Info);
-        }
+        });
 
         static long DesignerRows()
         {
@@ -141,7 +141,7 @@ namespace Scripty.Tests
         /// The Yes answer ends the process (Application.Exit), so it is tried by hand, not here
         /// </summary>
         [Fact]
-        public void ClosingWhileATaskRunsAsksAndNoKeepsTheAppInDesignerMode()
+        public void ClosingWhileATaskRunsAsksAndNoKeepsTheAppInDesignerMode() => Gui.Run(() =>
         {
             string Task = Given.Task("Powershell", "Start-Sleep -Seconds 60", out string Account);
             Runner.AddToUniqueCollection(Account, Model.Accounts.Tasks.ByUuid(Task), 0);
@@ -161,6 +161,6 @@ namespace Scripty.Tests
             Assert.True(Closing.Cancel);
             Assert.Equal(1, DesignerRows());
             Assert.True(Gui.Until(() => !Runner.IsTaskRunning(Task)));
-        }
+        });
     }
 }
