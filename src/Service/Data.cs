@@ -68,7 +68,13 @@ namespace Scripty.Service
         
             SetupBuilderExtensions.LoadConfigurationFromFile(LogManager.Setup(), System.IO.Path.Combine(Model.DefaultAppDirectories(Model.AppDirectories.Config),"log.config"));
 
-            if (Process.GetProcessesByName("Scripty").Length == 1)
+            // Under Mono every other process of Scripty.exe is named after the runtime, mono-sgen
+            int MonoInstances = Process.GetProcessesByName("mono-sgen").Count(p =>
+            {
+                try { return File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("Scripty.exe"); }
+                catch (IOException) { return false; }
+            });
+            if (Process.GetProcessesByName("Scripty").Length + MonoInstances == 1)
             {
                 //any time the app starts really this will reset the list so no stale data is left from one session to the next so no stale flags
                 if (Program.IsAppInForeground)

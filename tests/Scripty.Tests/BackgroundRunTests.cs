@@ -73,4 +73,52 @@ namespace Scripty.Tests
             Assert.Null(Given.LastTrail(Unknown));
         }
     }
+
+    /// <summary>
+    /// The app started twice on one fresh data folder, as ./start twice
+    /// </summary>
+    public class Instances
+    {
+        static System.Diagnostics.Process Start(string Config)
+        {
+            var Start = new System.Diagnostics.ProcessStartInfo("mono", "Scripty.exe") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory };
+            Start.EnvironmentVariables["XDG_CONFIG_HOME"] = Config;
+            return System.Diagnostics.Process.Start(Start);
+        }
+
+        /// <summary>
+        /// The log line in which the instance tells its designer mode, once it has written it
+        /// </summary>
+        static string DesignerMode(string Config, int Pid)
+        {
+            string Log = Path.Combine(Config, "Scripty", "log");
+            string File = Directory.Exists(Log) ? Directory.GetFiles(Log, "*_" + Pid + "_Scripty_App.log").FirstOrDefault() : null;
+            return File == null ? null : System.IO.File.ReadAllLines(File).Select(l => l.Split('|').Last()).FirstOrDefault(l => l.StartsWith("Designer mode is"));
+        }
+
+        [Fact]
+        public void ASecondStartLeavesDesignerModeToTheFirst()
+        {
+            string Config = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            System.Diagnostics.Process First = Start(Config), Second = null;
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => DesignerMode(Config, First.Id) != null, 60000));
+                Second = Start(Config);
+                Assert.True(SpinWait.SpinUntil(() => DesignerMode(Config, Second.Id) != null, 60000));
+                Assert.Equal("Designer mode is False", DesignerMode(Config, Second.Id));
+                using (var Connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(Config, "Scripty", "data", "data.core.db") + "; Version=3;"))
+                using (var Pids = new System.Data.SQLite.SQLiteCommand("SELECT pid FROM instance_designer", Connection))
+                {
+                    Connection.Open();
+                    Assert.Equal((long)First.Id, Convert.ToInt64(Pids.ExecuteScalar()));
+                }
+            }
+            finally
+            {
+                First.Kill();
+                Second?.Kill();
+            }
+        }
+    }
 }
