@@ -186,7 +186,12 @@ try {
         {
             try
             {
-                if (Pwsh != null && !Pwsh.HasExited) Pwsh.Kill();
+                if (Pwsh != null && !Pwsh.HasExited)
+                {
+                    // pwsh is the tool's launcher: the script runs in a child process of it
+                    Process.Start("pkill", "-KILL -P " + Pwsh.Id).WaitForExit();
+                    Pwsh.Kill();
+                }
             }
             catch (InvalidOperationException) { }
             foreach (string File in TempFiles) System.IO.File.Delete(File);

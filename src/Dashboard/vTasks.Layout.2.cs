@@ -319,6 +319,7 @@ namespace Scripty.Dashboard
         )
         {
             Service.Runner.SetSingleVisibleTask("");
+            SendTaskMetaToOpenButton();
             LoadTasksForAccount(Initial);
             ChecekIfAccountIsSet();
         }

@@ -66,6 +66,9 @@ public partial class vTasks
                 }
                 #endregion
 
+                // The state strip at the card's left edge, coloured by the task's state
+                ((Panel)this.Controls.Find("pnl_vTask_body-" + Task.Uuid, true)[0]).Controls.Add(new Panel() { Left = 0, Top = 0, Width = 8, Height = 56, BackColor = ColorTranslator.FromHtml(Style.mainSecondColor), Name = "btn_vTasks_progress-" + Task.Uuid });
+
                 #region --- task.type --------------------------------------------------------------------------------
                 ScriptyLabel taskType = new();
                 {

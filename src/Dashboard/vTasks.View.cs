@@ -265,24 +265,24 @@ namespace Scripty.Dashboard
             {
                 Left = 25,
                 Top = frameTop + 15 + 60 + 10,
-                Size = new Size(440, 150),
+                Size = new Size(440, 190),
                 CornerRadius = 15,
                 BackColor = ColorTranslator.FromHtml(Style.mainSecondColor),
                 RoundPanelBackColor = ColorTranslator.FromHtml(Style.mainThirdColor),
                 Name = "pnl_vTasks_extraMenu",
                 Visible = false
             };
-            ScriptyButton[] buttons = { buttonTaskRun, buttonTaskOpen, buttonTaskInfo, buttonTaskClean, buttonTaskEdit, buttonTaskSort, buttonTaskClone, buttonTaskDelete, buttonTaskAddFollowedBys, buttonTaskAddKeys };
-            Image[] images = { vHome.SvgRocket, vHome.SvgEditScriptyCode, vHome.SvgTaskInfo, vHome.SvgClearTaskHistory, vHome.SvgEditTask, vHome.SvgSortTasks, vHome.SvgCloneTask, vHome.SvgDeleteTask, vHome.SvgAddFollowedBys, vHome.SvgAddKeys };
-            string[] tips = { ToolTipText_runTask, ToolTipText_openTaskScriptInEditor, ToolTipText_taskInfo, ToolTipText_cleanTaskHistory, ToolTipText_editTask, ToolTipText_reorderTasks, ToolTipText_cloneTask, ToolTipText_deleteTask, ToolTipText_addFollowedBys, ToolTipText_addKeys };
-            EventHandler[] clicks = { event_taskRun_Click, event_taskOpen_Click, event_taskInfo_Click, event_taskClean_Click, event_taskEditTitleAndDescription_Click, event_activateSortTaskMode_Click, event_taskClone_Click, event_taskDelete_Click, event_taskFollowedCreate_Click, event_taskKeysCreate_Click };
+            ScriptyButton[] buttons = { buttonTaskRun, buttonTaskOpen, buttonTaskInfo, buttonTaskClean, buttonTaskEdit, buttonTaskSort, buttonTaskClone, buttonTaskDelete, buttonTaskAddFollowedBys, buttonTaskAddKeys, new ScriptyButton() { Name = "btn_vTasks_addTasks" }, new ScriptyButton() { Name = "btn_vTasks_runAll" } };
+            Image[] images = { vHome.SvgRocket, vHome.SvgEditScriptyCode, vHome.SvgTaskInfo, vHome.SvgClearTaskHistory, vHome.SvgEditTask, vHome.SvgSortTasks, vHome.SvgCloneTask, vHome.SvgDeleteTask, vHome.SvgAddFollowedBys, vHome.SvgAddKeys, vHome.SvgAddTasks, vHome.SvgMultiRocket };
+            string[] tips = { ToolTipText_runTask, ToolTipText_openTaskScriptInEditor, ToolTipText_taskInfo, ToolTipText_cleanTaskHistory, ToolTipText_editTask, ToolTipText_reorderTasks, ToolTipText_cloneTask, ToolTipText_deleteTask, ToolTipText_addFollowedBys, ToolTipText_addKeys, ToolTipText_addTaskFromLibrary, ToolTipText_runAllTasks };
+            EventHandler[] clicks = { event_taskRun_Click, event_taskOpen_Click, event_taskInfo_Click, event_taskClean_Click, event_taskEditTitleAndDescription_Click, event_activateSortTaskMode_Click, event_taskClone_Click, event_taskDelete_Click, event_taskFollowedCreate_Click, event_taskKeysCreate_Click, event_taskAddCreate_Click, event_taskRunAll_Click };
             for (int i = 0; i < buttons.Length; i++)
             {
-                menu.Controls.Add(ToolButton(buttons[i], images[i], tips[i], clicks[i], 20 + i * 40, 20));
+                menu.Controls.Add(ToolButton(buttons[i], images[i], tips[i], clicks[i], 20 + i % 6 * 40, 20 + i / 6 * 40));
             }
 
             textBoxParameterCreate.Left = 20;
-            textBoxParameterCreate.Top = 90;
+            textBoxParameterCreate.Top = 130;
             textBoxParameterCreate.Width = 350;
             textBoxParameterCreate.BorderStyle = BorderStyle.None;
             textBoxParameterCreate.Font = new Font("Segoe UI", 18f, GraphicsUnit.Pixel);
@@ -295,7 +295,7 @@ namespace Scripty.Dashboard
             textBoxParameterCreate.KeyUp += event_taskParameterPlaceholder_KeyUp;
             textBoxParameterCreate.Click += event_taskParameterPlaceholder_ClickText;
             menu.Controls.Add(textBoxParameterCreate);
-            menu.Controls.Add(ToolButton(buttonParameterCreate, vHome.SvgCreateEverthing, ToolTipText_addParameter, event_taskParameterCreate_Click, 388, 84));
+            menu.Controls.Add(ToolButton(buttonParameterCreate, vHome.SvgCreateEverthing, ToolTipText_addParameter, event_taskParameterCreate_Click, 388, 124));
             Controls.Add(menu);
         }
 
@@ -376,7 +376,6 @@ namespace Scripty.Dashboard
                 Runner.AddToUniqueCollection(AccountUuid, task, i);
                 Panel body = new Panel() { Left = 0, Top = top, Width = 440, BackColor = ColorTranslator.FromHtml(Style.mainColor), Name = "pnl_vTask_body-" + task.Uuid };
                 inlay.Controls.Add(body);
-                body.Controls.Add(new Panel() { Left = 0, Top = 0, Width = 8, Height = 56, BackColor = ColorTranslator.FromHtml(Style.mainSecondColor), Name = "btn_vTasks_progress-" + task.Uuid });
                 body.Height = LoadSubTaskLayer(i, false);
                 Panel mark = new Panel() { Left = 440 - 6, Top = 0, Width = 6, Height = body.Height, BackColor = ColorTranslator.FromHtml(Style.mainHighlightColor), Name = "pnl_task_tile_visible_mark_right-" + task.Uuid, Visible = false };
                 body.Controls.Add(mark);
@@ -546,7 +545,7 @@ namespace Scripty.Dashboard
                         Invoke(new Action(UpdateTaskItemsList));
                     }
                 }
-                if (Runner.CountRunningTasks("") > 0)
+                if (Runner.CountRunningTasks("") > 0 || runningCards.Count > 0)
                 {
                     Invoke(new Action(UpdateStopwatches));
                 }
@@ -568,22 +567,25 @@ namespace Scripty.Dashboard
             }
         }
 
+        private List<string> runningCards = new List<string>();
+
         /// <summary>
-        /// Live stopwatch of the cards of tasks running in the foreground, finished ones refreshed
+        /// Live stopwatch of the cards of tasks running in the foreground; the cards are refreshed
+        /// when a task of the account has just started or ended
         /// </summary>
         private void UpdateStopwatches()
         {
-            bool finished = false;
-            foreach (Model.Accounts.Tasks task in loadTasksForAccountItemsList)
+            List<string> running = loadTasksForAccountItemsList.Select(t => t.Uuid).Where(Runner.IsTaskRunning).ToList();
+            if (!running.SequenceEqual(runningCards)) UpdateTaskItemsList();
+            runningCards = running;
+            foreach (string taskUuid in running)
             {
-                Runner item = Runner.GetCollectionItem(task.Uuid);
-                if (item != null && Runner.IsTaskRunningInForeground(task.Uuid) && Controls.Find("lab_stopwatch-" + task.Uuid, true).Length > 0)
+                Runner item = Runner.GetCollectionItem(taskUuid);
+                if (item != null && Runner.IsTaskRunningInForeground(taskUuid) && Controls.Find("lab_stopwatch-" + taskUuid, true).Length > 0)
                 {
-                    Controls.Find("lab_stopwatch-" + task.Uuid, true)[0].Text = Runner.StopWatchFormat(item.TaskStopwatch);
+                    Controls.Find("lab_stopwatch-" + taskUuid, true)[0].Text = Runner.StopWatchFormat(item.TaskStopwatch);
                 }
-                finished |= item != null && Runner.IsTaskFinished(task.Uuid);
             }
-            if (finished) UpdateTaskItemsList();
         }
 
         /// <summary>

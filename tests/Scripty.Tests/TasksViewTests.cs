@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using Scripty.Dashboard;
 using Keys = Scripty.Service.Keys;
@@ -95,15 +96,28 @@ namespace Scripty.Tests
             Assert.Null(Given.LastTrail(NotRun));
         });
 
-        [Fact]
-        public void KillStopsARunningTask() => Gui.Run(() =>
+        static string[] ScriptProcesses()
         {
-            string TaskUuid = Task("Start-Sleep -Seconds 60");
+            using (var Pgrep = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pgrep", "-f pwsh.dll") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                return Pgrep.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            }
+        }
+
+        [Fact]
+        public void KillStopsARunningTaskAndItsScript() => Gui.Run(() =>
+        {
+            string Marker = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string TaskUuid = Task("Write-Host 'sleeping'\nStart-Sleep -Seconds 4\nSet-Content '" + Marker + "' 'late'");
+            string[] Before = ScriptProcesses();
             Gui.Call(View, "event_taskRun_Click", View.Controls.Find("btn_task_start-" + TaskUuid, true)[0], EventArgs.Empty);
-            Assert.True(Gui.Until(() => Runner.IsTaskRunningInForeground(TaskUuid)));
+            Assert.True(Gui.Until(() => Given.StreamFile(TaskUuid).Contains("sleeping")));
             Gui.Call(View, "event_taskKill_Click", new ScriptyButton() { EP_TaskUuid = TaskUuid }, EventArgs.Empty);
             Assert.True(Gui.Until(() => Given.LastTrail(TaskUuid)?.End != null));
             Assert.Equal((int)Runner.FinishState.ManuallyCanceled, Given.LastTrail(TaskUuid).FinishState);
+            Assert.Empty(ScriptProcesses().Except(Before));
+            Gui.Pump(6000);
+            Assert.False(File.Exists(Marker));
         });
 
         [Fact]
@@ -251,6 +265,63 @@ namespace Scripty.Tests
             Assert.True(Model.Accounts.Tasks.Exists(TaskUuid));
             Assert.Contains("running", Gui.Messages.Last());
             Assert.True(Gui.Until(() => !Runner.IsTaskRunning(TaskUuid)));
+        });
+
+        [Fact]
+        public void TheExtraMenuOpensTheLibraryAndRunsAllAndCountsBoth() => Gui.Run(() =>
+        {
+            string TaskUuid = Task("Write-Host 'all'");
+            int[] Before = Model.Accounts.SmartButtonsPressCount();
+            Gui.Find<Button>(View, "btn_vTasks_extraMenu").PerformClick();
+            Gui.Find<Button>(View, "btn_vTasks_addTasks").PerformClick();
+            Assert.True(Gui.Find<ListView>(View, "lst_vTasks_selectionPanel_library").Visible);
+            Gui.Call(View, "event_selectionPanelCancel_Click", null, EventArgs.Empty);
+            Gui.Find<Button>(View, "btn_vTasks_extraMenu").PerformClick();
+            Gui.Find<Button>(View, "btn_vTasks_runAll").PerformClick();
+            Assert.True(Gui.Until(() => Given.LastTrail(TaskUuid)?.End != null));
+            Assert.Equal(Before[7] + 1, Model.Accounts.SmartButtonsPressCount()[7]);
+            Assert.Equal(Before[10] + 1, Model.Accounts.SmartButtonsPressCount()[10]);
+        });
+
+        [Fact]
+        public void TheStopwatchOfARunningCardAdvances() => Gui.Run(() =>
+        {
+            Task("");
+            string TaskUuid = Task("Start-Sleep -Seconds 3");
+            Gui.Call(View, "event_taskRun_Click", View.Controls.Find("btn_task_start-" + TaskUuid, true)[0], EventArgs.Empty);
+            Control Stopwatch = View.Controls.Find("lab_stopwatch-" + TaskUuid, true)[0];
+            Assert.True(Gui.Until(() => Runner.IsTaskRunningInForeground(TaskUuid) && Stopwatch.Text != "00:00:00:000" && Stopwatch.Text != "00:00:00.000"), Stopwatch.Text);
+            Runner.GetTaskThreadCancellationToken(TaskUuid)?.Cancel();
+            Assert.True(Gui.Until(() => !Runner.IsTaskRunning(TaskUuid)));
+        });
+
+        [Fact]
+        public void TheStateStripShowsTheEndOfARun() => Gui.Run(() =>
+        {
+            string TaskUuid = Task("Write-Host 'done'");
+            Run(TaskUuid);
+            Assert.True(Gui.Until(() => View.Controls.Find("btn_vTasks_progress-" + TaskUuid, true).FirstOrDefault()?.BackColor.ToArgb() == ColorTranslator.FromHtml(Style.taskDoneColor).ToArgb()));
+        });
+
+        [Fact]
+        public void ACardThatIsNotSelectedShowsTheEndOfItsRun() => Gui.Run(() =>
+        {
+            string First = Task("Write-Host 'first'"), FollowUp = Task("Write-Host 'follow-up'");
+            Model.Accounts.Tasks.Parameters.Add(Account + "/" + FollowUp, First, Account, Model.propertiesValue_followed);
+            Run(First);
+            Assert.True(Gui.Until(() => Given.LastTrail(FollowUp)?.End != null && !Runner.IsTaskRunning(FollowUp)));
+            Assert.True(Gui.Until(() => View.Controls.Find("lab_stopwatch-" + FollowUp, true)[0].ForeColor.ToArgb() == ColorTranslator.FromHtml(Style.taskDoneColor).ToArgb()));
+        });
+
+        [Fact]
+        public void AfterAnAccountSwitchTheButtonsActOnTheShownAccount() => Gui.Run(() =>
+        {
+            string TaskUuid = Task("");
+            Gui.Call(View, "SelectTaskByUuid", TaskUuid);
+            Model.Accounts.SetDefaultUuid(Model.Accounts.Add("Without tasks"));
+            Gui.Open(Views.vType.Tasks);
+            Gui.Call(View, "event_taskDelete_Click", Gui.Field(View, "buttonTaskDelete"), EventArgs.Empty);
+            Assert.True(Model.Accounts.Tasks.Exists(TaskUuid, Model.StatusSelection.Active));
         });
     }
 }
