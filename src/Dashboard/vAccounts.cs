@@ -290,7 +290,7 @@ namespace Scripty.Dashboard
     /// </summary>
     private void SetSortingType(string AccountUuid)
     {
-      string AccountChildSorting = Scripty.Service.Model.Accounts.ByUuid(AccountUuid, StatusSelection.Active).ChildSorting;
+      string AccountChildSorting = Scripty.Service.Model.Accounts.ByUuid(AccountUuid, StatusSelection.All).ChildSorting;
       var sortingTypeComboBox = (ComboBox)Controls.Find("cmb_vAccounts_sortingType", true)[0];
       if (AccountChildSorting == null || AccountChildSorting.Length == 0)
       {
@@ -2084,9 +2084,9 @@ namespace Scripty.Dashboard
             Scripty.Service.Exchange result = Accounts.Export(Uuid, Scripty.Service.Model.ExportFileName(Scripty.Service.Model.Accounts.ByUuid(Uuid, StatusSelection.Active).Title, exportFileNameNumber));
             if (result.Feedback == Exchange.FeedbackStatus.Good)
             {
-              // File.Copy without overwrite throws if a package of the same name already exists in
-              // the export folder.
-              System.IO.File.Copy(result.Path, System.IO.Path.Combine(Scripty.Service.Settings.DefaultExport(), result.PackageName));
+              // File.Copy with overwrite replaces a package of the same name already present in the
+              // export folder.
+              System.IO.File.Copy(result.Path, System.IO.Path.Combine(Scripty.Service.Settings.DefaultExport(), result.PackageName), true);
               Scripty.Service.Trail.Config ConfigTrail = new Scripty.Service.Trail.Config();
               ConfigTrail.Action = Convert.ToInt32(Scripty.Service.Trail.ConfigAction.exported);
               ConfigTrail.Uuid = Uuid;
@@ -2302,8 +2302,8 @@ namespace Scripty.Dashboard
         string AccountChildSorting = selectionPanelChildSorting.Text.Split(' ').Last();
         if (AccountTitle.Length > 0 && AccountTitle != Placeholder_accountTitle)
         {
-          // The stored values are looked up with StatusSelection.Active.
-          if (Scripty.Service.Model.Accounts.ByUuid(AccountUuid, StatusSelection.Active).Title != AccountTitle && Scripty.Service.Model.Accounts.RememberTitle(AccountUuid, AccountTitle))
+          // The stored values are looked up with StatusSelection.All.
+          if (Scripty.Service.Model.Accounts.ByUuid(AccountUuid, StatusSelection.All).Title != AccountTitle && Scripty.Service.Model.Accounts.RememberTitle(AccountUuid, AccountTitle))
           {
             Scripty.Service.Trail.Config ConfigTrail = new Scripty.Service.Trail.Config();
             ConfigTrail.Action = Convert.ToInt32(Scripty.Service.Trail.ConfigAction.edited);
@@ -2312,12 +2312,12 @@ namespace Scripty.Dashboard
             ConfigTrail.ResultCollection = new List<Scripty.Service.Trail.Config.Result>()
             {
               Scripty.Service.Trail.AddChangedValueToResult(Convert.ToInt32(Scripty.Service.Trail.ConfigProperty.accountTitle), AccountTitle),
-              Scripty.Service.Trail.AddChangedValueToResult(Convert.ToInt32(Scripty.Service.Trail.ConfigProperty.accountIdKey), Scripty.Service.Model.Accounts.ByUuid(AccountUuid, StatusSelection.Active).IdKey)
+              Scripty.Service.Trail.AddChangedValueToResult(Convert.ToInt32(Scripty.Service.Trail.ConfigProperty.accountIdKey), Scripty.Service.Model.Accounts.ByUuid(AccountUuid, StatusSelection.All).IdKey)
             };
             ConfigTrailList.Add(ConfigTrail);
 
           }
-          if (Scripty.Service.Model.Accounts.ByUuid(AccountUuid, StatusSelection.Active).ChildSorting != AccountChildSorting && Scripty.Service.Model.Accounts.SetChildSortingType(AccountUuid, Scripty.Service.Model.GetChildSortingFromString(AccountChildSorting)))
+          if (Scripty.Service.Model.Accounts.ByUuid(AccountUuid, StatusSelection.All).ChildSorting != AccountChildSorting && Scripty.Service.Model.Accounts.SetChildSortingType(AccountUuid, Scripty.Service.Model.GetChildSortingFromString(AccountChildSorting)))
           {
             Scripty.Service.Trail.Config ConfigTrail = new Scripty.Service.Trail.Config();
             ConfigTrail.Action = Convert.ToInt32(Scripty.Service.Trail.ConfigAction.edited);

@@ -82,6 +82,14 @@ namespace Scripty.Tests
             Gui.Call(View, "event_selectionPanelCreate_Click", null, EventArgs.Empty);
             Assert.Equal("After edit", Model.Accounts.ByUuid(Account).Title);
             Assert.Equal(Model.propertiesValue_ranking, Model.Accounts.ByUuid(Account).ChildSorting);
+
+            // An inactive account opens with its own sorting and keeps it on save
+            Model.Accounts.Disable(Account);
+            Select(Account);
+            Gui.Call(View, "event_accountEditStuff_Click", null, EventArgs.Empty);
+            Assert.Equal((int)Model.SortingType.Ranking, Gui.Find<ComboBox>(View, "cmb_vAccounts_sortingType").SelectedIndex);
+            Gui.Call(View, "event_selectionPanelCreate_Click", null, EventArgs.Empty);
+            Assert.Equal(Model.propertiesValue_ranking, Model.Accounts.ByUuid(Account, Model.StatusSelection.All).ChildSorting);
         });
 
         [Fact]
