@@ -220,7 +220,10 @@ namespace Scripty.Dashboard
                 if (MessageBox.Show((Runner.CountRunningTasksGlobal()[0] <= 1 ? MessageBox_taskStillRunning[0] : MessageBox_taskStillRunning[1]) + " " + MessageBox_taskStillRunning[2].Replace("<milliseconds>", TimeSpan.FromMilliseconds(Runner.MaxWaitBeforFinallyShutDownAppAfterXMilliseconds).TotalSeconds.ToString()), Runner.CountRunningTasksGlobal()[0] <= 1 ? MessageBox_taskStillRunning[4] : MessageBox_taskStillRunning[5], MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
                     CurtainShutDownApp.Visible = true;
-                    backgroundWorkerHandleAppShutDown.RunWorkerAsync();
+                    if (!backgroundWorkerHandleAppShutDown.IsBusy)
+                    {
+                        backgroundWorkerHandleAppShutDown.RunWorkerAsync();
+                    }
                 }
 
                 // The close is cancelled in both cases. On Yes the shutdown worker ends the app
