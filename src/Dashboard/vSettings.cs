@@ -146,6 +146,7 @@ namespace Scripty.Dashboard
                 }
 
                 ScriptyTextBox senderBox = (ScriptyTextBox)sender;
+                if (senderBox.ReadOnly) return;
                 string itemValue = senderBox.Text;
 
                 // The save counts as accepted only when Edit returns the value that was passed in;

@@ -183,6 +183,12 @@ namespace Scripty.Tests
             Assert.Equal("150", Settings.Edit("maxVisibleStreamLinks"));
             Assert.Equal(Trails + 1, Given.ConfigTrails());
             Assert.EndsWith(": 150", Boxes.Single(b => b.EP_SettingsKey == "maxVisibleStreamLinks").Text);
+
+            // Enter again on a saved box stores nothing
+            string Editor = Settings.Edit("defaultEditor");
+            Type("defaultEditor", Editor);
+            Gui.Call(View, "event_editSettings_KeyDown", Boxes.Single(b => b.EP_SettingsKey == "defaultEditor"), Gui.Key(Key.Enter));
+            Assert.Equal(Editor, Settings.Edit("defaultEditor"));
         });
 
         [Fact]
