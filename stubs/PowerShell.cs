@@ -80,6 +80,7 @@ try {
         private readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
         private Process Pwsh;
         private readonly List<string> TempFiles = new List<string>();
+        private PSDataCollection<PSObject> Output;
 
         public PSDataStreams Streams { get; } = new PSDataStreams();
         public bool HadErrors { get; private set; }
@@ -106,8 +107,11 @@ try {
             return File;
         }
 
-        public IAsyncResult BeginInvoke()
+        public IAsyncResult BeginInvoke() => BeginInvoke<PSObject, PSObject>(null, null);
+
+        public IAsyncResult BeginInvoke<TInput, TOutput>(PSDataCollection<TInput> Input, PSDataCollection<TOutput> Output)
         {
+            this.Output = Output as PSDataCollection<PSObject>;
             var Start = new ProcessStartInfo("pwsh")
             {
                 UseShellExecute = false,
@@ -173,6 +177,7 @@ try {
                 case "Information": Streams.Information.Add(new InformationRecord(Text)); break;
                 case "Progress": Streams.Progress.Add(new ProgressRecord(Text)); break;
                 case "Terminating": HadErrors = true; break;
+                case "Output": Output?.Add(new PSObject(Text)); break;
             }
         }
 

@@ -1860,9 +1860,8 @@ namespace Scripty.Service
                             case Script.Definition.LanguageType.Powershell:
                                 Runner.RunScript_PowerShell(CollectionItem, tokenSource); break;
                             case Script.Definition.LanguageType.CSharp: // Useless without async because runs into freeze
-                                // RunScript_CSharpAsync is async void, so this call returns at its
-                                // first await. SetTaskFinished below can then run before the C#
-                                // script has actually ended.
+                                // RunScript_CSharpAsync blocks until the C# script has ended, so
+                                // SetTaskFinished below runs after the script is done.
                                 Runner.RunScript_CSharpAsync(CollectionItem, tokenSource); break;
                         }
 
@@ -2172,8 +2171,8 @@ namespace Scripty.Service
 
                     // Unknown List
                     PSDataCollection<PSObject> PowerShellOutputData = new PSDataCollection<PSObject>();
-                    // This output collection is never passed to BeginInvoke, so its handler is not
-                    // fed by the script call above.
+                    // This output collection is passed to BeginInvoke, so its handler receives the
+                    // ordinary script output.
                     PowerShellOutputData.DataAdded += new EventHandler<DataAddedEventArgs>((object? sender, DataAddedEventArgs evtArgs) => ch(sender, evtArgs));
 
                     string? TaskInstanceUuid = Runner.GetCollectionItem(CollectionItem.TaskUuid).TaskInstanceUuid;
@@ -2195,7 +2194,7 @@ namespace Scripty.Service
                     Runner.SetTaskRunning(CollectionItem.TaskUuid);
                     // SetTaskRunning writes the running state to the database before the script
                     // starts, so other processes see it through the global running list.
-                    IAsyncResult PowerShellBackgroundJob = PowerShellInstance.BeginInvoke();
+                    IAsyncResult PowerShellBackgroundJob = PowerShellInstance.BeginInvoke<PSObject, PSObject>(null, PowerShellOutputData);
 
                     // wait for completion or cancellation
                     while (!PowerShellBackgroundJob.IsCompleted && !TokenSource.Token.IsCancellationRequested) { }
@@ -2226,7 +2225,7 @@ namespace Scripty.Service
         /// </summary>
         /// <param name="CollectionItem">A unique task data structure</param>
         /// <param name="TokenSource">Token for stop the task from external</param>
-        private static async void RunScript_CSharpAsync(Runner CollectionItem, CancellationTokenSource TokenSource)
+        private static void RunScript_CSharpAsync(Runner CollectionItem, CancellationTokenSource TokenSource)
         {
             // Add script code
             string? CsharpScript = Model.ScriptToString(CollectionItem.TaskUuid);
@@ -2282,7 +2281,7 @@ namespace Scripty.Service
                 try
                 {
                     // Go on with script code
-                    await Script.RunAsync(Globals, TokenSource.Token);
+                    Script.RunAsync(Globals, TokenSource.Token).GetAwaiter().GetResult();
                 }
                 catch (CompilationErrorException Compile)
                 {

@@ -7,7 +7,7 @@ namespace Scripty.Tests
     /// </summary>
     public class BackgroundRuns
     {
-        const string PowerShellScript = "param($name, $secret)\nWrite-Host \"Hello $name\"\nWrite-Host \"Secret $secret\"\nWrite-Warning \"Careful $name\"\nif ($name -eq 'fail') { Write-Error \"Failed $name\" }\n";
+        const string PowerShellScript = "param($name, $secret)\nWrite-Host \"Hello $name\"\nWrite-Host \"Secret $secret\"\nWrite-Warning \"Careful $name\"\n\"Output $name\"\nif ($name -eq 'fail') { Write-Error \"Failed $name\" }\n";
         public string Succeeding, FollowUp, Failing, FailingFollowUp, Broken;
 
         public BackgroundRuns()
@@ -19,7 +19,7 @@ namespace Scripty.Tests
             Given.Variable(Succeeding, Account, "name", "World");
             Given.Key(Succeeding, Account, "secret", "p4ss");
             FollowUp = Model.Accounts.Tasks.AddCSharp("Follow-up", Account);
-            File.WriteAllText(Model.Accounts.Tasks.ByUuid(FollowUp).Path, "Console.WriteLine(\"param \" + param[\"who\"]);\nConsole.WriteLine(\"key \" + key[\"token\"]);\nConsole.WriteLine(\"keys \" + string.Join(\",\", key.Keys));\n");
+            File.WriteAllText(Model.Accounts.Tasks.ByUuid(FollowUp).Path, "Console.WriteLine(\"param \" + param[\"who\"]);\nConsole.WriteLine(\"key \" + key[\"token\"]);\nConsole.WriteLine(\"keys \" + string.Join(\",\", key.Keys));\nawait System.Threading.Tasks.Task.Delay(1000);\nConsole.WriteLine(\"after await\");\n");
             Given.Variable(FollowUp, Account, "who", "Ada");
             Given.Key(FollowUp, Account, "token", "k3y");
             Given.Key(FollowUp, Account, "stale", "old");
@@ -46,6 +46,7 @@ namespace Scripty.Tests
             Assert.Matches(@"\|INFO\|\d{17}\|Hello World", Stream);
             Assert.Matches(@"\|INFO\|\d{17}\|Secret p4ss", Stream);
             Assert.Matches(@"\|WARNING\|\d{17}\|Careful World", Stream);
+            Assert.Matches(@"\|INFO\|\d{17}\|Output World", Stream);
             Assert.Equal((int)Runner.FinishState.Successful, Given.LastTrail(Succeeding).FinishState);
             Assert.True(Given.LastTrail(Succeeding).Duration > 0);
 
@@ -53,6 +54,7 @@ namespace Scripty.Tests
             Assert.Matches(@"\|INFO\|\d{17}\|param Ada", Given.StreamFile(FollowUp));
             Assert.Matches(@"\|INFO\|\d{17}\|key k3y", Given.StreamFile(FollowUp));
             Assert.Matches(@"\|INFO\|\d{17}\|keys token\r?\n", Given.StreamFile(FollowUp));
+            Assert.Matches(@"\|INFO\|\d{17}\|after await\r?\n.*\|DONE\|", Given.StreamFile(FollowUp));
             Assert.Equal((int)Runner.FinishState.Successful, Given.LastTrail(FollowUp).FinishState);
 
             // Write-Error: an ERROR line, a runtime error, and no follow-up
