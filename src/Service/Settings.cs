@@ -502,8 +502,8 @@ namespace Scripty.Service
         }
 
         /// <summary>
-        /// This setter has no create step, so it expects Scripty/settings/defaultImport to be
-        /// present already.
+        /// This setter adds Scripty/settings/defaultImport when it is missing, which needs the
+        /// settings node to exist already.
         /// </summary>
         public static bool SetDefaultImport(string ImportPath)
         {
@@ -512,6 +512,13 @@ namespace Scripty.Service
             if (Model.LoadProperties() is not null)
             {
                 XmlDocument PropertiesDocument = Model.LoadProperties()!;
+
+                // Check does key exist, else create it
+                if (PropertiesDocument.SelectSingleNode(Model.BuildXPath("Scripty", "settings", XmlElement)) is null)
+                {
+                    XmlElement PathElement = PropertiesDocument.CreateElement(XmlElement);
+                    PropertiesDocument.SelectSingleNode(Model.BuildXPath("Scripty", "settings"))!.AppendChild(PathElement);
+                }
 
                 // Assign and save: is value not the same as in memory?
                 if (PropertiesDocument.SelectSingleNode(Model.BuildXPath("Scripty", "settings", XmlElement))!.InnerText != ImportPath)
@@ -556,8 +563,8 @@ namespace Scripty.Service
         }
 
         /// <summary>
-        /// This setter has no create step, so it expects Scripty/settings/defaultExport to be
-        /// present already.
+        /// This setter adds Scripty/settings/defaultExport when it is missing, which needs the
+        /// settings node to exist already.
         /// </summary>
         public static bool SetDefaultExport(string ExportPath)
         {
@@ -566,6 +573,13 @@ namespace Scripty.Service
             if (Model.LoadProperties() is not null)
             {
                 XmlDocument PropertiesDocument = Model.LoadProperties()!;
+
+                // Check does key exist, else create it
+                if (PropertiesDocument.SelectSingleNode(Model.BuildXPath("Scripty", "settings", XmlElement)) is null)
+                {
+                    XmlElement PathElement = PropertiesDocument.CreateElement(XmlElement);
+                    PropertiesDocument.SelectSingleNode(Model.BuildXPath("Scripty", "settings"))!.AppendChild(PathElement);
+                }
 
                 // Assign and save: is value not the same as in memory?
                 if (PropertiesDocument.SelectSingleNode(Model.BuildXPath("Scripty", "settings", XmlElement))!.InnerText != ExportPath)
