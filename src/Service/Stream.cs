@@ -59,8 +59,8 @@ namespace Scripty.Service
         private const string streamAttribute_instance = "instance";
         private const string streamAttribute_message = "message";
         /// <summary>
-        /// BuildContent does not escape the delimiter, so a message that contains "|" produces more
-        /// than four fields and Print returns null.
+        /// BuildContent does not escape the delimiter, so a message may contain "|"; Print splits
+        /// into at most four fields and keeps it in the message.
         /// </summary>
         private const string streamDelimiter = "|";
 
@@ -343,9 +343,9 @@ namespace Scripty.Service
         public static string[] Print(string Link)
         {
             /// Split
-            string[] PrintStreamLink = Link.Split(streamDelimiter);
-            // Any line that does not have exactly four fields, including one whose message
-            // contains the delimiter, returns null.
+            string[] PrintStreamLink = Link.Split(new[] { streamDelimiter }, 4, StringSplitOptions.None);
+            // Any line with fewer than four fields returns null; a delimiter inside the message
+            // stays part of the message field.
             if (PrintStreamLink.Length == 4)
             {
                 return PrintStreamLink;

@@ -69,7 +69,8 @@ namespace Scripty.Tests
             Assert.Equal(Service.Stream.LinkType.Warning, Service.Stream.GetLinkType(Link[1]));
             Assert.Matches(@"^\d{17}$", Link[2]);
             Assert.DoesNotContain("\n", Link[3]);
-            Assert.Null(Service.Stream.Print("instance|INFO|20260101000000000|a|b"));
+            Assert.Equal("a|b", Service.Stream.Print("instance|INFO|20260101000000000|a|b")[3]);
+            Assert.Null(Service.Stream.Print("instance|INFO|20260101000000000"));
             Assert.Equal(Service.Stream.LinkType.Information, Service.Stream.GetLinkType("unknown"));
         }
     }
