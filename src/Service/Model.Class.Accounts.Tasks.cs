@@ -600,8 +600,8 @@ namespace Scripty.Service
                     Exchange Exchange = new Exchange();
                     Exchange.ConfigTrailList = new List<Trail.Config>();
 
-                    // Only "Powershell" and "C#" are handled. Any other type leaves TaskUuid and
-                    // FileExtension unset for the steps below.
+                    // Only "Powershell" and "C#" are handled. Any other type leaves TaskUuid unset,
+                    // and the clone stops below.
                     switch (ByUuid(SourceTaskUuid).Type) 
                     {
                         case "Powershell":
@@ -612,6 +612,12 @@ namespace Scripty.Service
                             Exchange.TaskUuid = Tasks.AddCSharp(ByUuid(SourceTaskUuid).Title, AccountUuid, ByUuid(SourceTaskUuid).Description);
                             Exchange.FileExtension = ".cs";
                             break;
+                    }
+
+                    // Feedback is still Bad, its first value, when no task was created.
+                    if (Exchange.TaskUuid == null)
+                    {
+                        return Exchange;
                     }
 
                     Trail.Config ConfigTask = new Trail.Config();
@@ -711,6 +717,12 @@ namespace Scripty.Service
                             Exchange.TaskUuid = Tasks.AddCSharp(ByUuid(SourceTaskUuid).Title, TargetAccountUuid, ByUuid(SourceTaskUuid).Description);
                             Exchange.FileExtension = ".cs";
                             break;
+                    }
+
+                    // Feedback is still Bad, its first value, when no task was created.
+                    if (Exchange.TaskUuid == null)
+                    {
+                        return Exchange;
                     }
 
                     Trail.Config ConfigTask = new Trail.Config();

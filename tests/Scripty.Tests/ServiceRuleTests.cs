@@ -164,5 +164,17 @@ namespace Scripty.Tests
             Assert.True(Model.Accounts.Tasks.RankDown(Tasks[0].Uuid, Account));
             Assert.Equal(new[] { "1", "2" }, Model.Accounts.Children(Account, Model.StatusSelection.All).Select(t => t.Rank));
         }
+
+        [Fact]
+        public void CloneAndMoveStopWhenNoTaskIsCreated()
+        {
+            string Task = Given.Task("Powershell", "Write-Host 'x'", out string Account);
+            Given.Variable(Task, Account, "name", "x");
+            foreach (Exchange Result in new[] { Model.Accounts.Tasks.Clone(Task, "no account"), Model.Accounts.Tasks.Move(Task, Account, "no account") })
+            {
+                Assert.Equal(Exchange.FeedbackStatus.Bad, Result.Feedback);
+                Assert.Empty(Result.ConfigTrailList);
+            }
+        }
     }
 }
